@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class PreLoading : MonoBehaviour
+{
+	private void Start()
+	{
+		Application.LoadLevel("SceneLoading");
+	}
+}

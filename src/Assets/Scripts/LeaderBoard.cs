@@ -1,0 +1,41 @@
+using UnityEngine;
+
+public class LeaderBoard : MonoBehaviour
+{
+    void Awake()
+    {
+        DontDestroyOnLoad(gameObject);
+        Initialize();
+    }
+
+    private void Initialize()
+    {
+
+    }
+
+    public void reportScore(float pScore)
+    {
+       
+        BxAds.GetInstance().GPGReportScore(Mathf.RoundToInt(pScore), "YOUR_LEADERBOARD_ID_SCORE");
+    }
+
+    public void reportMaxHighSpeedTime(float pScore)
+    {
+        BxAds.GetInstance().GPGReportScore(Mathf.RoundToInt(pScore), "YOUR_LEADERBOARD_ID_HIGH_SPEED_TIME");
+    }
+
+    public void reportDistance(float pScore)
+    {
+        BxAds.GetInstance().GPGReportScore(Mathf.RoundToInt(pScore), "YOUR_LEADERBOARD_ID_DISTANCE");
+    }
+
+    public void reportOppositeDistance(float pScore)
+    {
+        BxAds.GetInstance().GPGReportScore(Mathf.RoundToInt(pScore), "YOUR_LEADERBOARD_ID_OPPOSITE_DISTANCE");
+    }
+
+    public void showLeaderBoard()
+    {
+        BxAds.GetInstance().GPGShowLeaderboards();
+    }
+}
