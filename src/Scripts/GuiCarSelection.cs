@@ -1,6 +1,5 @@
 using UnityEngine;
 using Market;
-using Helpers;
 
 public class GuiCarSelection : MonoBehaviour {
 	[SerializeField] private LayerMask Layer;

@@ -229,7 +229,7 @@ public class CarController : MonoBehaviour
 								audio.pitch = 2;
 			
 						//Si no estoy en gameplay no tengo que responder por sensores....
-						if (_game.getGameState () == GameState.Gameplay) {
+						if (_game.getGameState () == eGameState.play) {
 								// se simula el golpe de la bocina
 
 								if (inputer.horn) {
@@ -511,7 +511,7 @@ public class CarController : MonoBehaviour
 		{
 				float roadAngle = rigidbody.velocity.x;
 		
-				if (_game.getGameState () == GameState.Gameplay) {
+				if (_game.getGameState () == eGameState.play) {
 						//Velocidad y limite minimo....
 			
 						float _minSpeed = 5.0f;
@@ -1001,7 +1001,7 @@ public class CarController : MonoBehaviour
 				
 								if (kmp > 100.0f) {
 										if (EsMoto && !ChocolaMoto) {
-												IxviRo.GetInstance ().GPUnlockIncrementalAchievement ("YOUR_ACHIEVEMENT_ID", 1);
+												BxAds.GetInstance ().GPUnlockIncrementalAchievement ("YOUR_ACHIEVEMENT_ID", 1);
 												ChocolaMoto = true;
 												// Paro musiquitas
 												audio.Stop ();

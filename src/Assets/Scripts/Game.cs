@@ -280,9 +280,9 @@ public class Game : MonoBehaviour
 
         GameObject[] Conductors = GameObject.FindGameObjectsWithTag("Conductor");
         
-        foreach (GameObject conductor in Conductors)
+        foreach (GameObject oldConductor in Conductors)
         {
-            Destroy(conductor);
+            Destroy(oldConductor);
         }
         
         GameObject carPrefab = _PrefabsList.getPlayerCar(PlayerCarType);

@@ -1,0 +1,203 @@
+using UnityEngine;
+using System.Collections.Generic;
+
+// Conductor (tag "Conductor"): sentado en la moto (partes kinematicas y sin colliders, la mano en la
+// mancuerna de la moto) o, despues del choque, ragdoll: la cadera "hip" sale volando con la moto.
+public class AnimatorToRagdoll : MonoBehaviour
+{
+	//Punto de la mano que Game ajusta a la mancuerna de la moto
+	[SerializeField]
+	private GameObject _manoPoint;
+
+	//Cadera del ragdoll (si no esta, se busca el hijo "hip")
+	[SerializeField]
+	private Transform _hip;
+
+	//Velocidad hacia arriba al salir despedido
+	[SerializeField]
+	private float _impulsoArriba = 6f;
+
+	//Parte de la velocidad de la moto que se lleva el cuerpo
+	[SerializeField]
+	private float _factorVelocidad = 1f;
+
+	//Caida del cuerpo lanzado (la gravedad de la cadera la aplico yo)
+	[SerializeField]
+	private float _gravedad = 9.81f;
+	[SerializeField]
+	private float _alturaSuelo = 0.2f;
+	[SerializeField]
+	private float _rozamientoSuelo = 2f;
+
+	private Rigidbody[] _rigidbodies;		//de los hijos, no el mio
+	private Collider[] _colliders;			//de los hijos, no el mio
+	private Rigidbody _hipRigidbody;
+
+	private bool _sentado;
+	private bool _lanzado;
+	private ePlayerCarType _tipoMoto;
+
+	void Awake()
+	{
+		buscarPartes();
+
+		//Hasta sentarse, quieto y sin chocar
+		SetChildRigidBodiesKinimatic(true);
+		SetChildCollider(false);
+	}
+
+	//========================================================================================================================================
+	// PUBLICAS
+	//========================================================================================================================================
+
+	//Se sienta en la moto (sin animacion: queda sentado en el acto)
+	public void setSitDown(ePlayerCarType pTipoMoto)
+	{
+		_tipoMoto = pTipoMoto;
+
+		if(rigidbody != null)
+			rigidbody.isKinematic = true;
+
+		SetChildRigidBodiesKinimatic(true);
+		SetChildCollider(false);
+
+		_sentado = true;
+	}
+
+	//Termino de sentarse
+	public bool IsAnimationFinsh()
+	{
+		return _sentado;
+	}
+
+	//Posicion de la mano en el mundo
+	public Vector3 getManoPoint()
+	{
+		if(_manoPoint != null)
+			return _manoPoint.transform.position;
+
+		return transform.position;
+	}
+
+	//Partes del cuerpo kinematicas (sentado) o libres (ragdoll)
+	public void SetChildRigidBodiesKinimatic(bool pKinematic)
+	{
+		if(_rigidbodies == null)
+			buscarPartes();
+
+		foreach(Rigidbody _rb in _rigidbodies)
+		{
+			if(_rb != null)
+				_rb.isKinematic = pKinematic;
+		}
+
+		if(pKinematic)
+			_lanzado = false;
+	}
+
+	//Lanza el cuerpo con la velocidad de la moto y un poco hacia arriba
+	public void FuerzaALaEspina(Vector3 pVelocidad)
+	{
+		if(_hipRigidbody == null)
+			return;
+
+		_sentado = false;
+		_lanzado = true;
+
+		_hipRigidbody.isKinematic = false;
+		_hipRigidbody.useGravity = false;
+		_hipRigidbody.velocity = pVelocidad * _factorVelocidad + Vector3.up * _impulsoArriba;
+	}
+
+	//Colliders de las partes: apagados sentado, prendidos como ragdoll
+	public void SetChildCollider(bool pEnabled)
+	{
+		if(_colliders == null)
+			buscarPartes();
+
+		foreach(Collider _col in _colliders)
+		{
+			if(_col != null)
+				_col.enabled = pEnabled;
+		}
+	}
+
+	//========================================================================================================================================
+	// UPDATE
+	//========================================================================================================================================
+
+	void Update()
+	{
+		if(!_lanzado || _hipRigidbody == null || _hipRigidbody.isKinematic)
+			return;
+
+		//Cae y al tocar el suelo se arrastra hasta frenar
+		Vector3 _velocidad = _hipRigidbody.velocity;
+		_velocidad.y -= _gravedad * Time.deltaTime;
+
+		if(_hip.position.y <= _alturaSuelo && _velocidad.y < 0f)
+		{
+			Vector3 _pos = _hip.position;
+			_pos.y = _alturaSuelo;
+			_hip.position = _pos;
+
+			float _freno = Mathf.Clamp01(1f - _rozamientoSuelo * Time.deltaTime);
+
+			_velocidad.x *= _freno;
+			_velocidad.y = 0f;
+			_velocidad.z *= _freno;
+		}
+
+		_hipRigidbody.velocity = _velocidad;
+	}
+
+	void OnDestroy()
+	{
+		//La cadera suelta (CarController la saca de la moto al chocar) se va conmigo
+		if(_hip != null && _hip.parent == null)
+			Destroy(_hip.gameObject);
+	}
+
+	//========================================================================================================================================
+	// PRIVADAS
+	//========================================================================================================================================
+
+	//Guardo las partes ahora: despues del choque la cadera ya no es hija mia
+	private void buscarPartes()
+	{
+		if(_hip == null)
+		{
+			foreach(Transform tr in GetComponentsInChildren<Transform>())
+			{
+				if(tr.gameObject.name == "hip")
+				{
+					_hip = tr;
+					break;
+				}
+			}
+		}
+
+		if(_hip != null)
+			_hipRigidbody = _hip.rigidbody;
+
+		List<Rigidbody> _listaRb = new List<Rigidbody>();
+
+		foreach(Rigidbody _rb in GetComponentsInChildren<Rigidbody>())
+		{
+			if(_rb.gameObject != gameObject)
+				_listaRb.Add(_rb);
+		}
+
+		_rigidbodies = _listaRb.ToArray();
+
+		List<Collider> _listaCol = new List<Collider>();
+
+		foreach(Collider _col in GetComponentsInChildren<Collider>())
+		{
+			if(_col.gameObject != gameObject)
+				_listaCol.Add(_col);
+		}
+
+		_colliders = _listaCol.ToArray();
+	}
+}
