@@ -46,7 +46,8 @@ public static class RidePrefabs
 
         if (city)
         {
-            GameObject car = Build.obj("Transversal Car", road.transform, 40, 0.2f, LargoTramo / 2);
+            // Cruza cerca del final del tramo: a toda velocidad la moto pasa antes que el
+            GameObject car = Build.obj("Transversal Car", road.transform, 40, 0.2f, LargoTramo - 50);
             car.transform.rotation = Quaternion.Euler(0, -90, 0);
             Build.add<BoxCollider>(car, "center", new Vector3(0, 0.6f, 0), "size", new Vector3(2, 1.6f, 4.5f));
             Build.add<MeshRenderer>(car).sharedMaterial = Build.material("transversal_car");
@@ -70,7 +71,7 @@ public static class RidePrefabs
             Build.add<Rigidbody>(car, "mass", 1000f, "useGravity", false);
             Build.add<BoxCollider>(car, "center", new Vector3(0, 0.6f, 0), "size", new Vector3(2, 1.6f, lengths[i]));
             Build.add<MeshRenderer>(car).sharedMaterial = Build.material(names[i]);
-            Build.add<IACarController>(car, "_velocidadMinima", minSpeeds[i], "_velocidadMaxima", maxSpeeds[i]);
+            Build.add<IACarController>(car, "_velocidadMinima", minSpeeds[i], "_velocidadMaxima", maxSpeeds[i], "_velocidadLateral", 8f);
             cars[i] = Player.prefab(car);
         }
         return cars;

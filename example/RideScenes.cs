@@ -36,7 +36,7 @@ public static class RideScenes
         game.AddComponent<AudioSource>();
         Build.add<Game>(game, "MaxHealth", 100f, "MinVelocityOverTake", 60, "MinVelocityHighSpeed", 120, "MinVelocityOppositeDistance", 60,
             "ScoreOverTake", 50, "ScoreHighSpeedTime", 10, "ScoreDistance", 1, "ScoreOppositeDistance", 2, "ScoreCheckpoint", 1000, "ScoreWinRace", 3000,
-            "MaxIACarPool", 20, "InitialTime", 90f, "CheckpointTime", 90f, "RaceDistance", 8000f,
+            "MaxIACarPool", 20, "InitialTime", 75f, "CheckpointTime", 75f, "RaceDistance", 8000f,
             "CoeficienteMoneyDay", 0.5f, "CoeficienteMoneyNight", 0.75f, "AnchoRoad", RidePrefabs.AnchoRoad, "CantidadCarriles", RidePrefabs.CantidadCarriles,
             "_checkpoint", cp, "_hornSound", Build.clip("horn"), "_crashSounds", new[] { Build.clip("crash1"), Build.clip("crash2") },
             "_skidSound", Build.clip("skid"), "_backfireSound", Build.clip("backfire"), "AudioSourceNitro", nitro, "IACarHornSound", Build.clip("iacar_horn"),
@@ -112,10 +112,11 @@ public static class RideScenes
 
         Build.box("btn_horn", root.transform, -7, -1.3f, 0, 1.6f, 1.6f);
         Build.box("btn_nitro", root.transform, 7, -1.3f, 0, 1.6f, 1.6f);
+        // Arriba a la izquierda: donde se suelta el toque de la pausa no hay botones de GuiInGameOptions
         GameObject top = Build.obj("BotonesSuperiores", root.transform, 0, 4.2f, 0);
-        Build.box("btn_camara", top.transform, 5, 0, 0, 1.2f, 1.2f);
-        Build.box("btn_pause", top.transform, 7.3f, 0, 0, 1.2f, 1.2f);
-        GameObject hand = Build.obj("HandCamera", top.transform, 5, -1.1f, 0);
+        Build.box("btn_pause", top.transform, -7.3f, 0, 0, 1.2f, 1.2f);
+        Build.box("btn_camara", top.transform, -5.6f, 0, 0, 1.2f, 1.2f);
+        GameObject hand = Build.obj("HandCamera", top.transform, -5.6f, -1.1f, 0);
         Build.add<SpriteRenderer>(hand, "sprite", Build.sprite("hand_camera"));
 
         GameObject glass = Build.obj("CrashGlass", root.transform, 0, 0, 0.5f);
@@ -124,11 +125,11 @@ public static class RideScenes
         Build.add<HUD>(root, "Layer", (LayerMask)(-1), "Input1", input1, "Input2", input2, "Input3", input3, "_CrashGlass", glass, "_HandCamera", hand);
 
         // Textos y barras
-        GameObject timer = Build.obj("Timer", root.transform, -2.5f, 4.5f, 0);
+        GameObject timer = Build.obj("Timer", root.transform, -1.5f, 4.5f, 0);
         GameObject arrow = Build.obj("IndicadorDistancia", root.transform, 0, 3.4f, 0);
         GameObject flecha = Build.obj("FlechitaDistancia", arrow.transform);
         Build.add<SpriteRenderer>(flecha, "sprite", Build.sprite("flechita"));
-        GameObject barHealth = Build.obj("BarHealth", root.transform, -5.5f, 4.5f, 0);
+        GameObject barHealth = Build.obj("BarHealth", root.transform, 5.5f, 4.5f, 0);
         GameObject barNitro = Build.obj("BarNitro", root.transform, 7.8f, 1, 0);
         GameObject barSpeed = Build.obj("BarHighSpeedTime", root.transform, -7, 2.6f, 0);
         GameObject barOvertakes = Build.obj("BarOvertakes", root.transform, -7, 1.6f, 0);

@@ -46,7 +46,7 @@ public class StartTests
         Assert.Contains("BxAds GPShowAchievements", sdk);
         Assert.Contains("Billing purchase removeads unpaid", sdk);
         Assert.DoesNotContain("remove ads success", sdk);
-        Assert.Contains("btn_removeads\n", sdk);
+        Assert.Contains("btn_Achivements, btn_removeads\n", sdk);      // el boton sigue
 
         string exit = PlayerRun.run("key Escape", "show");
         Assert.EndsWith("BxAds OnExitGame\nquit\n", exit);

@@ -1,5 +1,5 @@
 // Stand-in for Unity 4's physics, plain: rigidbodies move by their velocity (no gravity, no drag, no
-// pushing apart), wheels push their body by motorTorque / radius, box colliders report overlaps as
+// pushing apart), wheels push their body by motorTorque / radius and hold it from sliding sideways, box colliders report overlaps as
 // trigger or collision messages, and rays test boxes. Only BoxCollider has a shape.
 using System;
 using System.Collections.Generic;
@@ -156,6 +156,9 @@ namespace UnityEngine
     {
         public const int DefaultRaycastLayers = ~(1 << 2);
 
+        // Cuanto de la velocidad de costado quitan las ruedas por segundo
+        private const float WheelSidewaysFriction = 6;
+
         public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance)
         {
             return Raycast(ray.origin, ray.direction, out hitInfo, distance, DefaultRaycastLayers);
@@ -206,12 +209,14 @@ namespace UnityEngine
             Vector3 o = tr.InverseTransformPoint(origin) - box.center;
             Vector3 d = tr.InverseTransformPoint(origin + dir) - box.center - o;
             float tMin = 0, tMax = float.MaxValue;
+            bool inside = true;
             t = 0;
             for (int i = 0; i < 3; i++)
             {
                 float oi = i == 0 ? o.x : i == 1 ? o.y : o.z;
                 float di = i == 0 ? d.x : i == 1 ? d.y : d.z;
                 float half = (i == 0 ? box.size.x : i == 1 ? box.size.y : box.size.z) * 0.5f;
+                inside = inside && oi >= -half && oi <= half;
                 if (Math.Abs(di) < 1e-9f)
                 {
                     if (oi < -half || oi > half)
@@ -224,8 +229,9 @@ namespace UnityEngine
                 if (tMin > tMax)
                     return false;
             }
+            // Como en Unity, un rayo que sale de adentro de la caja no la toca
             t = tMin;
-            return true;
+            return !inside;
         }
 
         internal static List<BoxCollider> boxes()
@@ -248,9 +254,16 @@ namespace UnityEngine
                 Rigidbody body = go.GetComponent<Rigidbody>();
                 if (body == null || body.isKinematic)
                     continue;
+                bool wheels = false;
                 foreach (WheelCollider wheel in go.GetComponentsInChildren<WheelCollider>())
                     if (wheel.enabled && wheel.radius > 0 && wheel.attachedRigidbody == body)
+                    {
                         body.velocity += body.transform.forward * (wheel.motorTorque / wheel.radius / body.mass * dt);
+                        wheels = true;
+                    }
+                // La friccion lateral de las ruedas: un cuerpo sobre ruedas pierde su velocidad de costado
+                if (wheels)
+                    body.velocity -= body.transform.right * (Vector3.Dot(body.velocity, body.transform.right) * Math.Min(1, WheelSidewaysFriction * dt));
                 body.transform.position = body.transform.position + body.velocity * dt;
                 if (body.angularVelocity != Vector3.zero)
                     body.transform.rotation = Quaternion.Euler(body.angularVelocity * (Mathf.Rad2Deg * dt)) * body.transform.rotation;

@@ -21,20 +21,11 @@ public class AnimatorToRagdoll : MonoBehaviour
 	[SerializeField]
 	private float _factorVelocidad = 1f;
 
-	//Caida del cuerpo lanzado (la gravedad de la cadera la aplico yo)
-	[SerializeField]
-	private float _gravedad = 9.81f;
-	[SerializeField]
-	private float _alturaSuelo = 0.2f;
-	[SerializeField]
-	private float _rozamientoSuelo = 2f;
-
 	private Rigidbody[] _rigidbodies;		//de los hijos, no el mio
 	private Collider[] _colliders;			//de los hijos, no el mio
 	private Rigidbody _hipRigidbody;
 
 	private bool _sentado;
-	private bool _lanzado;
 	private ePlayerCarType _tipoMoto;
 
 	void Awake()
@@ -91,8 +82,6 @@ public class AnimatorToRagdoll : MonoBehaviour
 				_rb.isKinematic = pKinematic;
 		}
 
-		if(pKinematic)
-			_lanzado = false;
 	}
 
 	//Lanza el cuerpo con la velocidad de la moto y un poco hacia arriba
@@ -102,10 +91,8 @@ public class AnimatorToRagdoll : MonoBehaviour
 			return;
 
 		_sentado = false;
-		_lanzado = true;
 
 		_hipRigidbody.isKinematic = false;
-		_hipRigidbody.useGravity = false;
 		_hipRigidbody.velocity = pVelocidad * _factorVelocidad + Vector3.up * _impulsoArriba;
 	}
 
@@ -120,35 +107,6 @@ public class AnimatorToRagdoll : MonoBehaviour
 			if(_col != null)
 				_col.enabled = pEnabled;
 		}
-	}
-
-	//========================================================================================================================================
-	// UPDATE
-	//========================================================================================================================================
-
-	void Update()
-	{
-		if(!_lanzado || _hipRigidbody == null || _hipRigidbody.isKinematic)
-			return;
-
-		//Cae y al tocar el suelo se arrastra hasta frenar
-		Vector3 _velocidad = _hipRigidbody.velocity;
-		_velocidad.y -= _gravedad * Time.deltaTime;
-
-		if(_hip.position.y <= _alturaSuelo && _velocidad.y < 0f)
-		{
-			Vector3 _pos = _hip.position;
-			_pos.y = _alturaSuelo;
-			_hip.position = _pos;
-
-			float _freno = Mathf.Clamp01(1f - _rozamientoSuelo * Time.deltaTime);
-
-			_velocidad.x *= _freno;
-			_velocidad.y = 0f;
-			_velocidad.z *= _freno;
-		}
-
-		_hipRigidbody.velocity = _velocidad;
 	}
 
 	void OnDestroy()

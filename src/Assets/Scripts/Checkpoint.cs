@@ -12,27 +12,11 @@ public class Checkpoint : MonoBehaviour
 	void OnTriggerEnter(Collider other)
 	{
 		if(other.gameObject.tag == "PlayerCar")
-			pasarCheckpoint(other.transform);
+			pasarCheckpoint();
 	}
 
-	void Update()
+	private void pasarCheckpoint()
 	{
-		//Por si la moto lo cruzo tan rapido que no toco el trigger
-		if(getGame() == null)
-			return;
-
-		GameObject _playerCar = _game.getPlayerCar();
-
-		if(_playerCar != null && _playerCar.transform.position.z > transform.position.z)
-			pasarCheckpoint(_playerCar.transform);
-	}
-
-	private void pasarCheckpoint(Transform pPlayerCar)
-	{
-		//Solo cuenta la moto que esta en este checkpoint: una pasada cuenta una vez
-		if(Mathf.Abs(pPlayerCar.position.z - transform.position.z) > cDistanciaCheckpoint * 0.5f)
-			return;
-
 		if(getGame() == null)
 			return;
 

@@ -8,7 +8,6 @@ public class FrontLimit : MonoBehaviour
 	//Tramos de cada tipo de camino, por eRoadType (los de Game.init)
 	private static readonly int[] cMaxTramos = { 10, 2, 4, 4, 5 };
 
-	private bool _usado;
 	private Game _game;
 
 	void OnTriggerEnter(Collider other)
@@ -17,25 +16,10 @@ public class FrontLimit : MonoBehaviour
 			ponerSiguienteTramo();
 	}
 
-	void Update()
-	{
-		//Por si la moto lo cruzo tan rapido que no toco el trigger
-		if(_usado || getGame() == null)
-			return;
-
-		GameObject _playerCar = _game.getPlayerCar();
-
-		if(_playerCar != null && _playerCar.transform.position.z > transform.position.z)
-			ponerSiguienteTramo();
-	}
-
 	private void ponerSiguienteTramo()
 	{
-		//Uno solo por FrontLimit; los que Game esta borrando ya no tienen el tag
-		if(_usado || gameObject.tag != "frontLimit" || getGame() == null)
+		if(getGame() == null)
 			return;
-
-		_usado = true;
 
 		//Cuento el tramo; pasado el maximo sigue el siguiente tipo de camino
 		if(_game.getRoadCount() < _game.getMaxRoadCount())
@@ -60,19 +44,9 @@ public class FrontLimit : MonoBehaviour
 
 		GameObject _road = (GameObject)Instantiate(_prefabsList.getRandomRoad(_game.getRoadType()), new Vector3(0f, 0f, transform.position.z), Quaternion.identity);
 
-		GameObject _roads = GameObject.Find("Roads");
+		_road.transform.parent = GameObject.Find("Roads").transform;
 
-		if(_roads == null)
-		{
-			_roads = new GameObject();
-			_roads.name = "Roads";
-		}
-
-		_road.transform.parent = _roads.transform;
-
-		//Me borro; Game.crearRoad busca el unico "FrontLimit", el del tramo nuevo
-		gameObject.tag = "Untagged";
-		gameObject.name = "FrontLimitUsado";
+		//Me borro: el tramo nuevo trae su FrontLimit
 		Destroy(gameObject);
 	}
 
