@@ -9,6 +9,11 @@ public class Checkpoint : MonoBehaviour
 
 	private Game _game;
 
+	void Awake()
+	{
+		_game = GameObject.Find("Game").GetComponent<Game>();
+	}
+
 	void OnTriggerEnter(Collider other)
 	{
 		if(other.gameObject.tag == "PlayerCar")
@@ -17,9 +22,6 @@ public class Checkpoint : MonoBehaviour
 
 	private void pasarCheckpoint()
 	{
-		if(getGame() == null)
-			return;
-
 		_game.addcheckPoint();
 		_game.addTime();
 		_game.IncCheckpointInThisGame();
@@ -28,16 +30,4 @@ public class Checkpoint : MonoBehaviour
 		transform.position += new Vector3(0f, 0f, cDistanciaCheckpoint);
 	}
 
-	private Game getGame()
-	{
-		if(_game == null)
-		{
-			GameObject _go = GameObject.Find("Game");
-
-			if(_go != null)
-				_game = _go.GetComponent<Game>();
-		}
-
-		return _game;
-	}
 }

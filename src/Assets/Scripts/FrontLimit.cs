@@ -10,6 +10,11 @@ public class FrontLimit : MonoBehaviour
 
 	private Game _game;
 
+	void Awake()
+	{
+		_game = GameObject.Find("Game").GetComponent<Game>();
+	}
+
 	void OnTriggerEnter(Collider other)
 	{
 		if(other.gameObject.tag == "PlayerCar")
@@ -18,9 +23,6 @@ public class FrontLimit : MonoBehaviour
 
 	private void ponerSiguienteTramo()
 	{
-		if(getGame() == null)
-			return;
-
 		//Cuento el tramo; pasado el maximo sigue el siguiente tipo de camino
 		if(_game.getRoadCount() < _game.getMaxRoadCount())
 		{
@@ -50,16 +52,4 @@ public class FrontLimit : MonoBehaviour
 		Destroy(gameObject);
 	}
 
-	private Game getGame()
-	{
-		if(_game == null)
-		{
-			GameObject _go = GameObject.Find("Game");
-
-			if(_go != null)
-				_game = _go.GetComponent<Game>();
-		}
-
-		return _game;
-	}
 }

@@ -62,6 +62,11 @@ public class IACarController : MonoBehaviour
 	// ESTADO
 	//========================================================================================================================================
 
+	void Awake()
+	{
+		_game = GameObject.Find("Game").GetComponent<Game>();
+	}
+
 	//true: anda por el camino (ya posicionado por el spawner); false: estacionado
 	public void setIsActive(bool pActive)
 	{
@@ -98,7 +103,7 @@ public class IACarController : MonoBehaviour
 	//Carril 1..CantidadCarriles, centrado como lo calcula IACarSpawner
 	public void setNumeroCarril(int pCarril)
 	{
-		_numeroCarril = Mathf.Clamp(pCarril, 1, getGame().CantidadCarriles);
+		_numeroCarril = Mathf.Clamp(pCarril, 1, _game.CantidadCarriles);
 		_xDestino = getPosicionCarril(_numeroCarril);
 		_cambiandoCarril = false;
 
@@ -173,7 +178,7 @@ public class IACarController : MonoBehaviour
 
 	void Update()
 	{
-		if(!_isActive || getGame() == null)
+		if(!_isActive)
 			return;
 
 		GameObject _playerCar = _game.getPlayerCar();
@@ -246,22 +251,10 @@ public class IACarController : MonoBehaviour
 	// PRIVADAS
 	//========================================================================================================================================
 
-	private Game getGame()
-	{
-		if(_game == null)
-		{
-			GameObject _go = GameObject.Find("Game");
-
-			if(_go != null)
-				_game = _go.GetComponent<Game>();
-		}
-
-		return _game;
-	}
 
 	private float getPosicionCarril(int pCarril)
 	{
-		float _anchoCarril = getGame().AnchoRoad / _game.CantidadCarriles;
+		float _anchoCarril = _game.AnchoRoad / _game.CantidadCarriles;
 
 		return _anchoCarril / 2f + _anchoCarril * (pCarril - 1);
 	}
@@ -269,13 +262,13 @@ public class IACarController : MonoBehaviour
 	//En doble sentido los carriles de la mitad izquierda vienen de frente
 	private bool esContramano(int pCarril)
 	{
-		return getGame().getGameMode() == eGameMode.TwoWay && pCarril <= _game.CantidadCarriles / 2;
+		return _game.getGameMode() == eGameMode.TwoWay && pCarril <= _game.CantidadCarriles / 2;
 	}
 
 	//Carril del camino y del mismo sentido que el mio
 	private bool carrilValido(int pCarril)
 	{
-		if(pCarril < 1 || pCarril > getGame().CantidadCarriles)
+		if(pCarril < 1 || pCarril > _game.CantidadCarriles)
 			return false;
 
 		return esContramano(pCarril) == esContramano(_numeroCarril);
@@ -322,7 +315,7 @@ public class IACarController : MonoBehaviour
 
 		if(_izqLibre && _derLibre)
 		{
-			GameObject _playerCar = getGame().getPlayerCar();
+			GameObject _playerCar = _game.getPlayerCar();
 
 			if(pLejosDelJugador && _playerCar != null)
 			{
