@@ -29,7 +29,6 @@ public static class RidePrefabs
     {
         GameObject road = Build.obj(name, null);
         road.tag = "Road";
-        Build.add<MeshRenderer>(road).sharedMaterial = Build.material(name);
 
         // Bordes del camino: los sensores de la moto rival los buscan por el tag
         foreach (float x in new[] { -0.5f, AnchoRoad + 0.5f })
@@ -50,7 +49,6 @@ public static class RidePrefabs
             GameObject car = Build.obj("Transversal Car", road.transform, 40, 0.2f, LargoTramo - 50);
             car.transform.rotation = Quaternion.Euler(0, -90, 0);
             Build.add<BoxCollider>(car, "center", new Vector3(0, 0.6f, 0), "size", new Vector3(2, 1.6f, 4.5f));
-            Build.add<MeshRenderer>(car).sharedMaterial = Build.material("transversal_car");
             car.AddComponent<IACarTransversal>();
         }
         return road;
@@ -68,9 +66,9 @@ public static class RidePrefabs
         {
             GameObject car = Build.obj(names[i], null);
             car.tag = "IACar";
-            Build.add<Rigidbody>(car, "mass", 1000f, "useGravity", false);
+            Build.add<Rigidbody>(car, "mass", 1000f);
             Build.add<BoxCollider>(car, "center", new Vector3(0, 0.6f, 0), "size", new Vector3(2, 1.6f, lengths[i]));
-            Build.add<MeshRenderer>(car).sharedMaterial = Build.material(names[i]);
+            // Se corre de carril rapido: con la bocina a 20 m deja pasar a la moto
             Build.add<IACarController>(car, "_velocidadMinima", minSpeeds[i], "_velocidadMaxima", maxSpeeds[i], "_velocidadLateral", 8f);
             cars[i] = Player.prefab(car);
         }
@@ -82,7 +80,6 @@ public static class RidePrefabs
         GameObject cow = Build.obj("Cow", null);
         cow.tag = "cow";
         Build.add<BoxCollider>(cow, "center", new Vector3(0, 0.8f, 0), "size", new Vector3(1, 1.6f, 2.2f));
-        Build.add<MeshRenderer>(cow).sharedMaterial = Build.material("cow");
         return Player.prefab(cow);
     }
 
@@ -90,7 +87,6 @@ public static class RidePrefabs
     public static GameObject makeEffect(string name)
     {
         GameObject effect = Build.obj(name, null);
-        effect.AddComponent<ParticleSystem>();
         effect.AddComponent<ParticleDestroyer>();
         return Player.prefab(effect);
     }

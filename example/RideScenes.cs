@@ -16,7 +16,7 @@ public static class RideScenes
         Build.add<GUIController>(gui.gameObject, "GuiEndGameType", Player.prefab(makeGuiEndGame()),
             "GuiInGameType", Player.prefab(makeGuiInGame()), "GuiInGameOptionsType", Player.prefab(StartScenes.makeOptions()));
 
-        // La partida: valores que hacen andar la carrera
+        // La partida: a fondo (150 km/h) el primer checkpoint (4000 m) llega a los ~58 s de los 75
         GameObject checkpoint = Build.obj("Checkpoint", null, RidePrefabs.AnchoRoad / 2, 0.5f, 4000);
         Build.add<BoxCollider>(checkpoint, "isTrigger", true, "size", new Vector3(RidePrefabs.AnchoRoad + 20, 4, 4));
         Checkpoint cp = checkpoint.AddComponent<Checkpoint>();
@@ -24,9 +24,9 @@ public static class RideScenes
         GameObject nitro = Build.obj("AudioSourceNitro", null);
         Build.add<AudioSource>(nitro, "clip", Build.clip("nitro"), "volume", 0f);
         GameObject rain = Build.obj("RainSound", null);
-        Build.add<AudioSource>(rain, "clip", Build.clip("rain"));
 
-        // Dibujo del tutorial: delante de la camara del GUI y de los botones del HUD; la primera vez se toca para seguir
+        // Dibujo del tutorial: delante de la camara del GUI y de los botones del HUD; la primera vez se toca para seguir.
+        // Game.Update pone [1] areas y [2] inclinacion; para los botones no pone ninguno: queda el de la escena, [0]
         Sprite[] tutorial = { Build.sprite("tutorial_buttons"), Build.sprite("tutorial_areas"), Build.sprite("tutorial_tilt") };
         GameObject sprite = Build.box("Sprite_Tutorial", null, g.x, g.y, g.z + 1, 16.7f, 10);
         sprite.GetComponent<SpriteRenderer>().sprite = tutorial[0];
@@ -40,7 +40,7 @@ public static class RideScenes
             "CoeficienteMoneyDay", 0.5f, "CoeficienteMoneyNight", 0.75f, "AnchoRoad", RidePrefabs.AnchoRoad, "CantidadCarriles", RidePrefabs.CantidadCarriles,
             "_checkpoint", cp, "_hornSound", Build.clip("horn"), "_crashSounds", new[] { Build.clip("crash1"), Build.clip("crash2") },
             "_skidSound", Build.clip("skid"), "_backfireSound", Build.clip("backfire"), "AudioSourceNitro", nitro, "IACarHornSound", Build.clip("iacar_horn"),
-            "_RainSound", rain, "_ThunderSound", Build.clip("thunder"), "_Sprite_Tutorial", sprite, "_ImagenesTutorial", tutorial);
+            "_RainSound", rain, "_Sprite_Tutorial", sprite, "_ImagenesTutorial", tutorial);
 
         GameObject cam = Build.obj("Main Camera", null, RidePrefabs.AnchoRoad / 2, 3, 40);
         Build.add<Camera>(cam, "orthographic", false, "fieldOfView", 60f);
@@ -48,7 +48,7 @@ public static class RideScenes
             "_tiempoLerp", 5f, "_InclinacionCamara", 10f);
         Build.add<FitViewport>(cam, "virtualAspectRatio", (float)Screen.width / Screen.height, "scaleMode", ScaleMode.ScaleToFit);
 
-        Build.add<Light>(Build.obj("SunLight", null, 0, 100, 0), "color", Color.white);
+        Build.obj("SunLight", null, 0, 100, 0).AddComponent<Light>();
 
         // Al pasarlo la moto se pone trafico adelante; Game.init lo lleva a z 100
         GameObject spawner = Build.obj("IACarSpawner", null);

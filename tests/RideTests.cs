@@ -93,7 +93,7 @@ public class RideTests
         // Nitro: pasa la velocidad maxima y se gasta
         float nitro = game.getNitro();
         PlayerRun.run("hold btn_nitro 3");
-        Assert.True(kph > 155, "kph " + kph + " nitro " + nitro + " -> " + game.getNitro() + " health " + game.getHealth());
+        Assert.True(kph > 155);
         Assert.True(game.getNitro() < nitro);
 
         // Camara: cambia, se guarda, y la mano que la senala se va
@@ -196,8 +196,7 @@ public class RideTests
         ride("OneWay");
         play();
         PlayerRun.run("hold btn_accelerate 2");
-        float speed = kph;
-        Assert.True(speed < 100);
+        Assert.True(kph < 100);
         IACarController slow = place(6);
         PlayerRun.run("wait 1");
         Assert.True(slow.getCollision() && slow.getPlayerCarCollision());
@@ -215,7 +214,7 @@ public class RideTests
         Assert.Contains("BxAds GPUnlockIncrementalAchievement YOUR_ACHIEVEMENT_ID 1", crash);
         Assert.True(bike.GetComponent<CarController>().ChocolaMoto);
         Assert.Null(hip.parent);
-        Assert.True(hip.position.z > bike.transform.position.z + 10, "hip " + hip.position + " bike " + bike.transform.position);
+        Assert.True(hip.position.z > bike.transform.position.z + 10);
         Assert.NotNull(GameObject.Find("CrashGlass"));
         Assert.True(bike.GetComponent<CarController>().LightCrash);
         Assert.Equal(0f, game.getHealth());
