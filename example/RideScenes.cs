@@ -15,6 +15,7 @@ public static class RideScenes
         Vector3 g = Build.GuiCameraPosition;
         Build.add<GUIController>(gui.gameObject, "GuiEndGameType", Player.prefab(makeGuiEndGame()),
             "GuiInGameType", Player.prefab(makeGuiInGame()), "GuiInGameOptionsType", Player.prefab(StartScenes.makeOptions()));
+        gui.gameObject.AddComponent<FPS>();
 
         // La partida: a fondo (150 km/h) el primer checkpoint (4000 m) llega a los ~58 s de los 75
         GameObject checkpoint = Build.obj("Checkpoint", null, RidePrefabs.AnchoRoad / 2, 0.5f, 4000);

@@ -247,7 +247,7 @@ public class RideTests
 
         // Tramos de 300 m puestos uno tras otro; uno solo espera adelante; el tipo de camino cambio
         Transform roads = GameObject.Find("Roads").transform;
-        Assert.True(roads.childCount >= 4000 / RidePrefabs.LargoTramo);
+        Assert.True(System.Array.FindAll(GameObject.FindGameObjectsWithTag("Road"), r => r.transform.parent == roads).Length >= 4000 / RidePrefabs.LargoTramo);
         GameObject[] limits = GameObject.FindGameObjectsWithTag("frontLimit");
         Assert.Single(limits);
         Assert.True(limits[0].transform.position.z > bike.transform.position.z);

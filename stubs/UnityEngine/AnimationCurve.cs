@@ -7,38 +7,21 @@ namespace UnityEngine
     {
         public float time;
         public float value;
-
-        public Keyframe(float time, float value) { this.time = time; this.value = value; }
     }
 
     [Serializable]
     public class AnimationCurve
     {
         [SerializeField]
-        private Keyframe[] m_Keys;
+        private Keyframe[] m_Keys = new Keyframe[0];
 
-        public AnimationCurve() { m_Keys = new Keyframe[0]; }
-        public AnimationCurve(params Keyframe[] keys) { this.keys = keys; }
+        public int length { get { return m_Keys.Length; } }
 
-        public Keyframe[] keys
-        {
-            get { return (Keyframe[])Keys.Clone(); }
-            set
-            {
-                m_Keys = value == null ? new Keyframe[0] : (Keyframe[])value.Clone();
-                Array.Sort(m_Keys, (p, q) => p.time.CompareTo(q.time));
-            }
-        }
-
-        private Keyframe[] Keys { get { return m_Keys ?? (m_Keys = new Keyframe[0]); } }
-
-        public int length { get { return Keys.Length; } }
-
-        public Keyframe this[int index] { get { return Keys[index]; } }
+        public Keyframe this[int index] { get { return m_Keys[index]; } }
 
         public float Evaluate(float time)
         {
-            Keyframe[] k = Keys;
+            Keyframe[] k = m_Keys;
             int n = k.Length;
             if (n == 0) return 0f;
             if (time <= k[0].time) return k[0].value;

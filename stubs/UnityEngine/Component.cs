@@ -67,10 +67,5 @@ namespace UnityEngine
         {
             Player.invoke(this, methodName, time);
         }
-
-        public void CancelInvoke()
-        {
-            Player.cancelInvoke(this);
-        }
     }
 }

@@ -34,15 +34,6 @@ namespace UnityEngine
             }
         }
 
-        public static Camera main
-        {
-            get
-            {
-                GameObject go = GameObject.FindWithTag("MainCamera");
-                return go == null ? null : go.GetComponent<Camera>();
-            }
-        }
-
         private float halfHeight(float depth)
         {
             return orthographic ? orthographicSize : depth * (float)System.Math.Tan(fieldOfView * 0.5f * System.Math.PI / 180);
@@ -102,18 +93,13 @@ namespace UnityEngine
         public float volume = 1;
         public float pitch = 1;
         public bool ignoreListenerVolume;
-        private bool _playing;
-
-        public bool isPlaying { get { return _playing; } }
-
+        // Nada se oye
         public void Play()
         {
-            _playing = clip != null;
         }
 
         public void Stop()
         {
-            _playing = false;
         }
 
         public void PlayOneShot(AudioClip oneShot)

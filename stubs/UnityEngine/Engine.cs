@@ -73,12 +73,8 @@ namespace UnityEngine
         public static float GetFloat(string key) { return get(key, 0f); }
         public static float GetFloat(string key, float defaultValue) { return get(key, defaultValue); }
         public static void SetFloat(string key, float value) { _values[key] = value; }
-        public static string GetString(string key) { return get(key, ""); }
-        public static string GetString(string key, string defaultValue) { return get(key, defaultValue); }
-        public static void SetString(string key, string value) { _values[key] = value; }
         public static bool HasKey(string key) { return _values.ContainsKey(key); }
         public static void DeleteAll() { _values.Clear(); }
-        public static void Save() { }
     }
 
     public static class Resources

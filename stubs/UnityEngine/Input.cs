@@ -39,7 +39,6 @@ namespace UnityEngine
         private static Vector3 _mousePosition;
 
         public static Touch[] touches { get { return (Touch[])_touches.Clone(); } }
-        public static int touchCount { get { return _touches.Length; } }
         public static Vector3 acceleration { get { return _acceleration; } }
         public static Vector3 mousePosition { get { return _mousePosition; } }
 

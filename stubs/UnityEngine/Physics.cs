@@ -6,21 +6,12 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum ForceMode
-    {
-        Force,
-        Impulse,
-        VelocityChange,
-        Acceleration
-    }
-
     public class Rigidbody : Component
     {
         public Vector3 velocity;
         public Vector3 angularVelocity;
         public float mass = 1;
         public bool isKinematic;
-        public bool useGravity = true;
         public Vector3 centerOfMass;
 
         public Vector3 position
@@ -31,21 +22,8 @@ namespace UnityEngine
 
         public void AddForce(Vector3 force)
         {
-            AddForce(force, ForceMode.Force);
-        }
-
-        public void AddForce(Vector3 force, ForceMode mode)
-        {
-            if (isKinematic)
-                return;
-            if (mode == ForceMode.Force)
+            if (!isKinematic)
                 velocity += force / mass * Time.deltaTime;
-            else if (mode == ForceMode.Acceleration)
-                velocity += force * Time.deltaTime;
-            else if (mode == ForceMode.Impulse)
-                velocity += force / mass;
-            else
-                velocity += force;
         }
     }
 
@@ -132,14 +110,11 @@ namespace UnityEngine
         public float distance;
 
         public Transform transform { get { return collider == null ? null : collider.transform; } }
-        public Rigidbody rigidbody { get { return collider == null ? null : collider.attachedRigidbody; } }
     }
 
     public struct ContactPoint
     {
         public Vector3 point;
-        public Collider thisCollider;
-        public Collider otherCollider;
     }
 
     public class Collision
@@ -148,8 +123,6 @@ namespace UnityEngine
         public ContactPoint[] contacts;
 
         public GameObject gameObject { get { return collider.gameObject; } }
-        public Transform transform { get { return collider.transform; } }
-        public Rigidbody rigidbody { get { return collider.attachedRigidbody; } }
     }
 
     public static class Physics
@@ -311,7 +284,7 @@ namespace UnityEngine
 
         private static void send(Collider self, Collider other, bool trigger, bool stay, Vector3 point)
         {
-            object arg = trigger ? (object)other : new Collision { collider = other, contacts = new ContactPoint[] { new ContactPoint { point = point, thisCollider = self, otherCollider = other } } };
+            object arg = trigger ? (object)other : new Collision { collider = other, contacts = new ContactPoint[] { new ContactPoint { point = point } } };
             string message = trigger ? "OnTriggerEnter" : stay ? "OnCollisionStay" : "OnCollisionEnter";
             Player.sendMessage(self.gameObject, message, arg);
             Rigidbody body = self.attachedRigidbody;

@@ -174,11 +174,6 @@ namespace UnityEngine
             _invokes.Add(Tuple.Create(b, method, Time.exact + time));
         }
 
-        internal static void cancelInvoke(MonoBehaviour b)
-        {
-            _invokes.RemoveAll(i => i.Item1 == (object)b);
-        }
-
         internal static void sendMessage(GameObject go, string message, object arg)
         {
             if (go._destroyed || !go.activeInHierarchy)

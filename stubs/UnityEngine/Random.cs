@@ -7,8 +7,6 @@ namespace UnityEngine
 
         public static void InitState(int seed) { generator = new System.Random(seed); }
 
-        public static float value { get { return Range(0f, 1f); } }
-
         public static int Range(int min, int max)
         {
             if (max <= min) return min;

@@ -33,12 +33,6 @@ namespace UnityEngine
             set { _localRotation = _parent == null ? value : Quaternion.Inverse(_parent.rotation) * value; }
         }
 
-        public Vector3 eulerAngles
-        {
-            get { return rotation.eulerAngles; }
-            set { rotation = Quaternion.Euler(value); }
-        }
-
         public Vector3 forward { get { return rotation * Vector3.forward; } }
         public Vector3 up { get { return rotation * Vector3.up; } }
         public Vector3 right { get { return rotation * Vector3.right; } }
@@ -72,9 +66,6 @@ namespace UnityEngine
         {
             return b == 0 ? a : a / b;
         }
-
-        public Transform root { get { return _parent == null ? this : _parent.root; } }
-        public int childCount { get { return _children.Count; } }
 
         public Vector3 TransformPoint(Vector3 p)
         {
