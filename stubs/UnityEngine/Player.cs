@@ -100,7 +100,7 @@ namespace UnityEngine
         public static void reset()
         {
             foreach (GameObject go in _objects.ToArray())
-                if (!go._destroyed && go._transform()._parent == null)
+                if (!go._destroyed && go.transform._parent == null)
                     destroyTree(go);
             _objects.Clear();
             _destroys.Clear();
@@ -184,11 +184,6 @@ namespace UnityEngine
         }
 
         // ===================================================== el frame
-
-        private static Transform _transform(this GameObject go)
-        {
-            return go.transform;
-        }
 
         private static List<MonoBehaviour> behaviours()
         {
