@@ -9,7 +9,7 @@ public class AnimatorToRagdoll : MonoBehaviour
 	[SerializeField]
 	private GameObject _manoPoint;
 
-	//Cadera del ragdoll (si no esta, se busca el hijo "hip")
+	//Cadera del ragdoll, el hijo "hip"
 	[SerializeField]
 	private Transform _hip;
 
@@ -17,38 +17,39 @@ public class AnimatorToRagdoll : MonoBehaviour
 	[SerializeField]
 	private float _impulsoArriba = 6f;
 
-	//Parte de la velocidad de la moto que se lleva el cuerpo
-	[SerializeField]
-	private float _factorVelocidad = 1f;
-
 	private Rigidbody[] _rigidbodies;		//de los hijos, no el mio
 	private Collider[] _colliders;			//de los hijos, no el mio
-	private Rigidbody _hipRigidbody;
 
 	private bool _sentado;
-	private ePlayerCarType _tipoMoto;
 
 	void Awake()
 	{
-		buscarPartes();
+		//Guardo las partes ahora: despues del choque la cadera ya no es hija mia
+		List<Rigidbody> _listaRb = new List<Rigidbody>();
+		foreach(Rigidbody _rb in GetComponentsInChildren<Rigidbody>())
+		{
+			if(_rb.gameObject != gameObject)
+				_listaRb.Add(_rb);
+		}
+		_rigidbodies = _listaRb.ToArray();
+
+		List<Collider> _listaCol = new List<Collider>();
+		foreach(Collider _col in GetComponentsInChildren<Collider>())
+		{
+			if(_col.gameObject != gameObject)
+				_listaCol.Add(_col);
+		}
+		_colliders = _listaCol.ToArray();
 
 		//Hasta sentarse, quieto y sin chocar
 		SetChildRigidBodiesKinimatic(true);
 		SetChildCollider(false);
 	}
 
-	//========================================================================================================================================
-	// PUBLICAS
-	//========================================================================================================================================
-
 	//Se sienta en la moto (sin animacion: queda sentado en el acto)
 	public void setSitDown(ePlayerCarType pTipoMoto)
 	{
-		_tipoMoto = pTipoMoto;
-
-		if(rigidbody != null)
-			rigidbody.isKinematic = true;
-
+		rigidbody.isKinematic = true;
 		SetChildRigidBodiesKinimatic(true);
 		SetChildCollider(false);
 
@@ -64,49 +65,30 @@ public class AnimatorToRagdoll : MonoBehaviour
 	//Posicion de la mano en el mundo
 	public Vector3 getManoPoint()
 	{
-		if(_manoPoint != null)
-			return _manoPoint.transform.position;
-
-		return transform.position;
+		return _manoPoint.transform.position;
 	}
 
 	//Partes del cuerpo kinematicas (sentado) o libres (ragdoll)
 	public void SetChildRigidBodiesKinimatic(bool pKinematic)
 	{
-		if(_rigidbodies == null)
-			buscarPartes();
-
 		foreach(Rigidbody _rb in _rigidbodies)
-		{
-			if(_rb != null)
-				_rb.isKinematic = pKinematic;
-		}
-
+			_rb.isKinematic = pKinematic;
 	}
 
 	//Lanza el cuerpo con la velocidad de la moto y un poco hacia arriba
 	public void FuerzaALaEspina(Vector3 pVelocidad)
 	{
-		if(_hipRigidbody == null)
-			return;
-
 		_sentado = false;
 
-		_hipRigidbody.isKinematic = false;
-		_hipRigidbody.velocity = pVelocidad * _factorVelocidad + Vector3.up * _impulsoArriba;
+		_hip.rigidbody.isKinematic = false;
+		_hip.rigidbody.velocity = pVelocidad + Vector3.up * _impulsoArriba;
 	}
 
 	//Colliders de las partes: apagados sentado, prendidos como ragdoll
 	public void SetChildCollider(bool pEnabled)
 	{
-		if(_colliders == null)
-			buscarPartes();
-
 		foreach(Collider _col in _colliders)
-		{
-			if(_col != null)
-				_col.enabled = pEnabled;
-		}
+			_col.enabled = pEnabled;
 	}
 
 	void OnDestroy()
@@ -114,48 +96,5 @@ public class AnimatorToRagdoll : MonoBehaviour
 		//La cadera suelta (CarController la saca de la moto al chocar) se va conmigo
 		if(_hip != null && _hip.parent == null)
 			Destroy(_hip.gameObject);
-	}
-
-	//========================================================================================================================================
-	// PRIVADAS
-	//========================================================================================================================================
-
-	//Guardo las partes ahora: despues del choque la cadera ya no es hija mia
-	private void buscarPartes()
-	{
-		if(_hip == null)
-		{
-			foreach(Transform tr in GetComponentsInChildren<Transform>())
-			{
-				if(tr.gameObject.name == "hip")
-				{
-					_hip = tr;
-					break;
-				}
-			}
-		}
-
-		if(_hip != null)
-			_hipRigidbody = _hip.rigidbody;
-
-		List<Rigidbody> _listaRb = new List<Rigidbody>();
-
-		foreach(Rigidbody _rb in GetComponentsInChildren<Rigidbody>())
-		{
-			if(_rb.gameObject != gameObject)
-				_listaRb.Add(_rb);
-		}
-
-		_rigidbodies = _listaRb.ToArray();
-
-		List<Collider> _listaCol = new List<Collider>();
-
-		foreach(Collider _col in GetComponentsInChildren<Collider>())
-		{
-			if(_col.gameObject != gameObject)
-				_listaCol.Add(_col);
-		}
-
-		_colliders = _listaCol.ToArray();
 	}
 }

@@ -56,7 +56,6 @@ public class IACarController : MonoBehaviour
 	private bool _overtake;
 	private bool _jugadorVisto;
 	private bool _jugadorDetras;
-	private CarController _playerCarController;
 
 	//========================================================================================================================================
 	// ESTADO
@@ -276,12 +275,7 @@ public class IACarController : MonoBehaviour
 
 	private float getLargo()
 	{
-		BoxCollider _bc = collider as BoxCollider;
-
-		if(_bc != null)
-			return _bc.size.z;
-
-		return 4f;
+		return ((BoxCollider)collider).size.z;
 	}
 
 	//Sin autos ni motos cerca de mi altura en ese carril
@@ -398,10 +392,7 @@ public class IACarController : MonoBehaviour
 
 		if(_jugadorVisto && _jugadorDetras && !_detras && !_overtake && !_playerCarCollision && _game.getGameState() == eGameState.play)
 		{
-			if(_playerCarController == null || _playerCarController.gameObject != pPlayerCar)
-				_playerCarController = pPlayerCar.GetComponent<CarController>();
-
-			if(_playerCarController != null && _playerCarController.speedometer != null && _playerCarController.speedometer.KPH > _game.getMinVelocityOverTake())
+			if(pPlayerCar.GetComponent<CarController>().speedometer.KPH > _game.getMinVelocityOverTake())
 			{
 				_overtake = true;
 				_game.addOvertake();
