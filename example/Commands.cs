@@ -1,4 +1,4 @@
-// Los comandos que el jugador escribe: tap, hold, tilt, key, wait, show, quit.
+// Los comandos que el jugador escribe: tap, hold, tilt, key, answer, wait, show, quit.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -51,6 +51,17 @@ public static class Commands
             case "wait":
                 if (words.Length == 2 && number(words[1], out seconds))
                     frames((int)(seconds * FramesPerSecond));
+                else
+                    Console.WriteLine("no " + line.Trim());
+                break;
+            case "answer":
+                if (words.Length == 2 && (words[1] == "yes" || words[1] == "no"))
+                {
+                    if (BxAds.GetInstance().answerPrompt(words[1] == "yes"))
+                        frames(FramesPerSecond);
+                    else
+                        Console.WriteLine("no question");
+                }
                 else
                     Console.WriteLine("no " + line.Trim());
                 break;

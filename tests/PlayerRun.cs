@@ -12,7 +12,7 @@ public static class PlayerRun
     public static string start(params string[] commands)
     {
         Player.reset();
-        foreach (Type t in new[] { typeof(Configuration), typeof(Market.Store) })
+        foreach (Type t in new[] { typeof(Configuration), typeof(Market.Store), typeof(BxAds) })
             t.GetField("g_instance", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
         _output = new StringWriter();
         Console.SetOut(_output);

@@ -139,21 +139,26 @@ public class SelectionTests
     }
 
     // Las ofertas: desbloquear todo en la segunda visita a las motos y luego cada cinco; la version completa
-    // en la primera visita a los conductores y luego cada ocho. El SDK contesta que no: nada se compra
+    // en la primera visita a los conductores y luego cada ocho. El jugador contesta: no compra nada; si compra
+    // por Billing (sin pago las motos siguen cerradas) o abre la pagina de la version completa
     [Fact]
-    public void OffersComeByTheCountersAndNoBuysNothing()
+    public void OffersComeByTheCountersAndThePlayerAnswers()
     {
-        string visits = PlayerRun.start("tap btn_play", "tap btn_back");
+        string visits = PlayerRun.start("tap btn_play", "tap btn_back", "answer yes");
         Assert.DoesNotContain("Prompt", visits);
-        visits = PlayerRun.run("tap btn_play", "tap btn_play");
+        Assert.Contains("no question", visits);
+        visits = PlayerRun.run("tap btn_play", "answer no");
         Assert.Contains("BxAds Prompt Unlock All Would you like to unlock all items?", visits);
+        Assert.DoesNotContain("no question", visits);
+        Assert.DoesNotContain("Billing", visits);
+        visits = PlayerRun.run("tap btn_play", "answer yes");
         Assert.Contains("BxAds Prompt Race the Traffic Moto FULL", visits);
+        Assert.Contains("open url https://play.google.com/store/apps/details?id=com.example.racethetrafficmotofull", visits);
         for (int visit = 3; visit <= 6; visit++)
             Assert.DoesNotContain("Prompt", PlayerRun.run("tap btn_back", "tap btn_play"));
-        visits = PlayerRun.run("tap btn_back");
+        visits = PlayerRun.run("tap btn_back", "answer yes");
         Assert.Contains("Prompt Unlock All", visits);
-        Assert.DoesNotContain("Billing", PlayerRun.all());
-        Assert.DoesNotContain("open url", PlayerRun.all());
+        Assert.Contains("Billing purchase unlockall unpaid", visits);
         Assert.Equal(0, Store.Instance.FindTicket("unlockall").Quantity);
         Assert.DoesNotContain("btn_play", buttons(PlayerRun.run("tap btn_nextcar", "show")));
         Assert.DoesNotContain("exception", PlayerRun.all());

@@ -1,6 +1,7 @@
 // Stand-in for the ads / Google Play games / analytics SDK (BxAds): it shows no ads, has no banner
 // and is signed in nowhere. Every call prints one line, "BxAds NAME args...".
 // OnLoaded, OnWin, OnLose and OnExitGame tell the listeners at once that the ad closed.
+// Prompt shows the device's yes/no dialog: the answer waits for the player (answerPrompt).
 // Leaves out: real ads, rewarded ads (none is ever available), banners, Google Play sign-in,
 // leaderboards, achievements, analytics and remote properties (the given default is answered).
 using System.Collections.Generic;
@@ -11,6 +12,7 @@ public class BxAds
     private static BxAds g_instance;
     private List<IBXListener> _listeners = new List<IBXListener>();
     private int _adReward;
+    private System.Action<bool> _promptAnswer;
 
     public static BxAds GetInstance()
     {
@@ -80,11 +82,21 @@ public class BxAds
 
     public void SaveEvent(string pCategory, string pAction, string pLabel, string pValue) { print("SaveEvent", pCategory, pAction, pLabel, pValue); }
 
-    // Pregunta al jugador; el stand-in siempre contesta que no
+    // Pregunta al jugador: el dialogo es del dispositivo, la respuesta espera a answerPrompt (una pregunta a la vez)
     public void Prompt(string pTitle, string pQuestion, System.Action<bool> pAnswer)
     {
         print("Prompt", pTitle, pQuestion);
-        if (pAnswer != null)
-            pAnswer(false);
+        _promptAnswer = pAnswer;
+    }
+
+    // El jugador contesta la pregunta abierta; false si no hay ninguna
+    public bool answerPrompt(bool pYes)
+    {
+        System.Action<bool> answer = _promptAnswer;
+        if (answer == null)
+            return false;
+        _promptAnswer = null;
+        answer(pYes);
+        return true;
     }
 }
