@@ -17,11 +17,7 @@ namespace UnityEngine
             set { _gameObject.name = value; }
         }
 
-        public string tag
-        {
-            get { return _gameObject.tag; }
-            set { _gameObject.tag = value; }
-        }
+        public string tag { get { return _gameObject.tag; } }
 
         public T GetComponent<T>() where T : Component { return _gameObject.GetComponent<T>(); }
         public Component GetComponent(Type type) { return _gameObject.GetComponent(type); }
@@ -31,9 +27,7 @@ namespace UnityEngine
 
         public Rigidbody rigidbody { get { return _gameObject.rigidbody; } }
         public Collider collider { get { return _gameObject.collider; } }
-        public Renderer renderer { get { return _gameObject.renderer; } }
         public AudioSource audio { get { return _gameObject.audio; } }
-        public Light light { get { return _gameObject.light; } }
         public Camera camera { get { return _gameObject.camera; } }
 
         // Lo que cada componente copia al ser instanciado, ademas de sus campos

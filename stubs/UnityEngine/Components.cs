@@ -11,7 +11,7 @@ namespace UnityEngine
         public float fieldOfView = 60;
         private float _aspect = -1;
 
-        public bool isOrthoGraphic { get { return orthographic; } set { orthographic = value; } }
+        public bool isOrthoGraphic { get { return orthographic; } }
 
         public float aspect
         {

@@ -20,7 +20,6 @@ namespace UnityEngine
 
         public static float timeScale { get { return _timeScale; } set { _timeScale = value; } }
         public static float deltaTime { get { return frameTime * _timeScale; } }
-        public static float time { get { return (float)_time; } }
 
         // El tiempo exacto, para Invoke y Destroy con demora aun con timeScale muy pequeno
         internal static double exact { get { return _time; } }

@@ -14,11 +14,7 @@ namespace UnityEngine
         public bool isKinematic;
         public Vector3 centerOfMass;
 
-        public Vector3 position
-        {
-            get { return transform.position; }
-            set { transform.position = value; }
-        }
+        public Vector3 position { get { return transform.position; } }
 
         public void AddForce(Vector3 force)
         {

@@ -329,8 +329,6 @@ namespace UnityEngine
             {
                 Exception inner = e.InnerException;
                 Console.WriteLine("exception " + inner.GetType().Name + ": " + inner.Message + " in " + type.Name + "." + message);
-                if (Environment.GetEnvironmentVariable("PLAYER_TRACE") != null)
-                    Console.WriteLine(inner.StackTrace);
             }
         }
     }

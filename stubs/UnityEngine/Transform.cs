@@ -13,7 +13,7 @@ namespace UnityEngine
         internal readonly List<Transform> _children = new List<Transform>();
 
         public Vector3 localPosition { get { return _localPosition; } set { _localPosition = value; } }
-        public Quaternion localRotation { get { return _localRotation; } set { _localRotation = value; } }
+        public Quaternion localRotation { get { return _localRotation; } }
         public Vector3 localScale { get { return _localScale; } set { _localScale = value; } }
 
         public Vector3 lossyScale
