@@ -1,15 +1,15 @@
-// Scenes SceneInGame and SceneInGameNight, built in code (the same objects: night comes from Configuration).
+// Scenes SceneInGame and SceneInGameNight, built in code: the same objects, with the day or the night background art.
 using UnityEngine;
 
 public static class RideScenes
 {
     public static void add()
     {
-        Player.addScene("SceneInGame", build);
-        Player.addScene("SceneInGameNight", build);
+        Player.addScene("SceneInGame", () => build(false));
+        Player.addScene("SceneInGameNight", () => build(true));
     }
 
-    private static void build()
+    private static void build(bool night)
     {
         Camera gui = Build.guiCamera();
         Vector3 g = Build.GuiCameraPosition;
@@ -61,7 +61,7 @@ public static class RideScenes
             "_count_3", countSprite("count_3", countDown), "_count_go", countSprite("count_go", countDown));
 
         GameObject picture = Build.obj("Background", null, 0, 140, 400);
-        Build.add<SpriteRenderer>(picture, "sprite", Build.sprite(Configuration.Instance.getNightMode() ? "background_night" : "background_day"));
+        Build.add<SpriteRenderer>(picture, "sprite", Build.sprite(night ? "background_night" : "background_day"));
         picture.AddComponent<PictureController>();
     }
 
