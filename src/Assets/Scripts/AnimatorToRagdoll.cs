@@ -40,10 +40,6 @@ public class AnimatorToRagdoll : MonoBehaviour
 				_listaCol.Add(_col);
 		}
 		_colliders = _listaCol.ToArray();
-
-		//Hasta sentarse, quieto y sin chocar
-		SetChildRigidBodiesKinimatic(true);
-		SetChildCollider(false);
 	}
 
 	//Se sienta en la moto (sin animacion: queda sentado en el acto)
@@ -80,7 +76,6 @@ public class AnimatorToRagdoll : MonoBehaviour
 	{
 		_sentado = false;
 
-		_hip.rigidbody.isKinematic = false;
 		_hip.rigidbody.velocity = pVelocidad + Vector3.up * _impulsoArriba;
 	}
 

@@ -10,22 +10,17 @@ public class ChoqueController : MonoBehaviour
 	void Start()
 	{
 		_carController = GetComponent<CarController>();
-
-		GameObject _go = GameObject.Find("Game");
-
-		if(_go != null)
-			_game = _go.GetComponent<Game>();
+		_game = GameObject.Find("Game").GetComponent<Game>();
 	}
 
 	void Update()
 	{
 		//Cristal roto solo para la moto del jugador
-		if(_game != null && tag == "PlayerCar")
+		if(tag == "PlayerCar")
 			_game.setCrashGlass(true);
 
 		//Faro parpadeando (CarController lo hace mientras LightCrash)
-		if(_carController != null)
-			_carController.LightCrash = true;
+		_carController.LightCrash = true;
 
 		enabled = false;
 	}

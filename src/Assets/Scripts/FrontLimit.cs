@@ -6,7 +6,7 @@ using UnityEngine;
 public class FrontLimit : MonoBehaviour
 {
 	//Tramos de cada tipo de camino, por eRoadType (los de Game.init)
-	private static readonly int[] cMaxTramos = { 10, 2, 4, 4, 5 };
+	private static int[] cMaxTramos = { 10, 2, 4, 4, 5 };
 
 	private Game _game;
 

@@ -7,7 +7,7 @@ using UnityEngine;
 public class IACarController : MonoBehaviour
 {
 	//Donde quedan los autos estacionados (inactivos, fuera del camino)
-	public static readonly Vector3 cPosicionEstacionado = new Vector3(0f, -100f, -1000f);
+	public static Vector3 cPosicionEstacionado = new Vector3(0f, -100f, -1000f);
 
 	//Velocidad propia (en z, unidades/seg; el velocimetro muestra el doble en km/h)
 	[SerializeField]
@@ -177,9 +177,6 @@ public class IACarController : MonoBehaviour
 
 	void Update()
 	{
-		if(!_isActive)
-			return;
-
 		GameObject _playerCar = _game.getPlayerCar();
 
 		if(_playerCar == null)

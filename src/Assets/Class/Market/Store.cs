@@ -26,9 +26,9 @@ namespace Market
         //////////////////////////	CONSTS
         ////////////////////////////////////////////////////////////
         // Precio de cada moto, en el orden de ePlayerCarType (la primera es del jugador desde el inicio)
-        private static readonly float[] cCarPrices = { 0, 10000, 20000, 35000, 50000, 75000, 100000 };
+        private static float[] cCarPrices = { 0, 10000, 20000, 35000, 50000, 75000, 100000 };
         // Precio de los niveles 1, 2 y 3 de cada mejora, igual en todas las motos
-        private static readonly float[] cUpgradePrices = { 2000, 4000, 8000 };
+        private static float[] cUpgradePrices = { 2000, 4000, 8000 };
 
         private const string cRemoveAds = "removeads";
         private const string cUnlockAll = "unlockall";
@@ -72,7 +72,6 @@ namespace Market
                 foreach (eUpgradeType type in System.Enum.GetValues(typeof(eUpgradeType)))
                     _upgrades.Add(new TicketCarUpgrade((ePlayerCarType)i, type, cUpgradePrices));
             }
-            setNewPlayer();
         }
 
         // Todo lo que se guarda con una cantidad

@@ -18,7 +18,7 @@ namespace Market
             _id = pId;
         }
 
-        internal string Id
+        public string Id
         {
             get { return _id; }
         }
@@ -26,13 +26,13 @@ namespace Market
         public int Quantity
         {
             get { return _quantity; }
-            internal set { _quantity = value; }
+            set { _quantity = value; }
         }
 
         public float Stock
         {
             get { return _stock; }
-            internal set { _stock = value; }
+            set { _stock = value; }
         }
 
         public bool IsBought()

@@ -21,12 +21,12 @@ namespace Market
             _levelPrices = pLevelPrices;
         }
 
-        internal ePlayerCarType getCarType()
+        public ePlayerCarType getCarType()
         {
             return _carType;
         }
 
-        internal eUpgradeType getUpgradeType()
+        public eUpgradeType getUpgradeType()
         {
             return _upgradeType;
         }
