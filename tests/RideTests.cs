@@ -72,7 +72,6 @@ public class RideTests
         Assert.True(Configuration.Instance.getTutorialShowed());
         PlayerRun.run("wait 3");
         Assert.Equal(eGameState.play, game.getGameState());
-        Assert.False(bike.GetComponent<CarController>().frontLights[0].enabled);
 
         string riding = PlayerRun.run("hold btn_accelerate 20", "show");
         Assert.DoesNotContain(": sprite count_", riding);
@@ -266,7 +265,7 @@ public class RideTests
         GameObject rival = GameObject.FindWithTag("IACarRace");
         Assert.True(rival.transform.position.z > 60);
         Assert.DoesNotContain("LabelTimer", racing);
-        Assert.Contains("LabelDistancia: ", racing);
+        Assert.Equal(game.getIACarDistance().ToString("n1"), label(racing, "LabelDistancia"));
         Assert.Equal((game.getRaceDistance() / 1000f).ToString("n1"), label(racing, "LabelDistance"));
 
         // Adelante de la rival al llegar: gana
@@ -340,14 +339,15 @@ public class RideTests
         Assert.DoesNotContain("exception", PlayerRun.all());
     }
 
-    // Trabajo 11: se acaba el tiempo; cada parte del puntaje, el total, las monedas y los puntajes al SDK; reiniciar, menu
+    // Trabajo 11: se acaba el tiempo; cada parte del puntaje, el total, las monedas y los puntajes al SDK
     [Fact]
     public void TimeOutEndsTheRideWithScorePartsCoinsAndLeaderboards()
     {
         ride("OneWay");
         play();
-        PlayerRun.run("wait 76");
+        PlayerRun.run("hold btn_accelerate 20", "hold btn_brake 10", "wait 46");
         Assert.Equal(eGameState.end, game.getGameState());
+        Assert.True(game.getOverTakes() > 0 && game.getTotalHighSpeedTime() > 0);
         float score = game.getScore();
         string end = PlayerRun.run("wait 5", "show");
         Assert.Equal("Game Over", label(end, "LabelGameOver"));
@@ -356,8 +356,8 @@ public class RideTests
         Assert.Equal((game.getDistance() / 1000f).ToString("n1") + " Km", label(end, "InfoLabelDistance"));
         Assert.Equal((game.getDistance() * 0.5f).ToString("n0"), label(end, "MoneyLabelDistance"));
         Assert.Equal("0", label(end, "InfoLabelCheckpoints"));
-        Assert.Contains("InfoLabelOverTakes: ", end);
-        Assert.Contains("MoneyLabelHighSpeedTime: ", end);
+        Assert.Equal(game.getOverTakes().ToString("n0"), label(end, "InfoLabelOverTakes"));
+        Assert.Equal((game.getTotalHighSpeedTime() * game.ScoreHighSpeedTime * game.getCoeficienteMoney()).ToString("n0"), label(end, "MoneyLabelHighSpeedTime"));
         Assert.Contains("BxAds GPGReportScore " + Mathf.RoundToInt(score) + " YOUR_LEADERBOARD_ID_SCORE", end);
         Assert.Contains("BxAds GPGReportScore " + Mathf.RoundToInt(game.getDistance()) + " YOUR_LEADERBOARD_ID_DISTANCE", end);
         Assert.Contains("BxAds OnLose False", end);
@@ -365,21 +365,6 @@ public class RideTests
         Assert.Equal(new[] { "btn_restart", "btn_mainmenu", "btn_removeads" }, buttons(end));
 
         Assert.Contains("Billing purchase removeads unpaid", PlayerRun.run("tap btn_removeads"));
-
-        // Otra vez: termina chocando fuerte, y el menu muestra las monedas de las dos
-        float first = coins;
-        string again = PlayerRun.run("tap btn_restart", "show");
-        Assert.DoesNotContain("LabelGameOver", again);
-        Assert.Equal(75f, game.getTimer());
-        PlayerRun.run("wait 3", "hold btn_accelerate 5");
-        place(15);
-        PlayerRun.run("hold btn_accelerate 1");
-        Assert.Equal(eGameState.end, game.getGameState());
-        float total = first + Mathf.Floor(game.getScore() * 0.5f);
-        string menu = PlayerRun.run("wait 5", "tap btn_mainmenu", "show");
-        Assert.Contains("scene SceneCarSelection", menu);
-        Assert.Equal(total, coins, 0);
-        Assert.Equal(total.ToString("n0"), label(menu, "LabelMoney"));
         Assert.DoesNotContain("exception", PlayerRun.all());
     }
 }

@@ -122,22 +122,6 @@ public class SelectionTests
         Assert.DoesNotContain("exception", PlayerRun.all());
     }
 
-    // Jugar solo con una moto propia: la guarda en Configuration y abre la eleccion del conductor con ella
-    [Fact]
-    public void PlaySavesTheOwnedBikeAndOpensRiderSelection()
-    {
-        PlayerRun.start();
-        give(10000);
-        Assert.Contains("no btn_play", PlayerRun.run("tap btn_play", "tap btn_nextcar", "tap btn_play"));
-        string shown = PlayerRun.run("tap btn_buy", "tap btn_confirm_yes", "tap btn_play", "show");
-        Assert.Contains("scene SceneConductorSelection", shown);
-        Assert.Contains("bike: CarXR600r(Clone)", shown);
-        Assert.Equal(ePlayerCarType.CarXR600r, Configuration.Instance.getPlayerCarType());
-        Assert.Equal(1, Configuration.Instance.getIndexCarSelect());
-        Assert.Contains("bike: CarXR600r(Clone)", PlayerRun.run("tap btn_back", "show"));
-        Assert.DoesNotContain("exception", PlayerRun.all());
-    }
-
     // Las ofertas: desbloquear todo en la segunda visita a las motos y luego cada cinco; la version completa
     // en la primera visita a los conductores y luego cada ocho. El jugador contesta: no compra nada; si compra
     // por Billing (sin pago las motos siguen cerradas) o abre la pagina de la version completa
@@ -214,13 +198,18 @@ public class SelectionTests
         Assert.DoesNotContain("exception", PlayerRun.all());
     }
 
-    // Trabajo 6: tres conductores sentados en la moto elegida, en rueda; jugar guarda el conductor
+    // Trabajo 6: jugar en las motos guarda la moto propia; tres conductores sentados en ella, en rueda; jugar guarda el conductor
     [Fact]
     public void RiderSelectionChangesTheRiderAndPlaySavesIt()
     {
-        string shown = PlayerRun.start("tap btn_play", "tap btn_play", "show");
+        PlayerRun.start();
+        give(10000);
+        Store.Instance.buyCar(Store.Instance.FindCarTicket(ePlayerCarType.CarXR600r));
+        string shown = PlayerRun.run("tap btn_play", "tap btn_nextcar", "tap btn_play", "show");
         Assert.Contains("scene SceneConductorSelection", shown);
-        Assert.Contains("bike: CarXV750(Clone)", shown);
+        Assert.Contains("bike: CarXR600r(Clone)", shown);
+        Assert.Equal(ePlayerCarType.CarXR600r, Configuration.Instance.getPlayerCarType());
+        Assert.Equal(1, Configuration.Instance.getIndexCarSelect());
         Assert.Contains("rider: BikerMale(Clone)", shown);
         Assert.Contains("rider: FatMale(Clone)", PlayerRun.run("tap btn_nextcar", "show"));
         shown = PlayerRun.run("tap btn_prevcar", "tap btn_prevcar", "show");

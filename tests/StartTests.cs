@@ -19,6 +19,7 @@ public class StartTests
             Assert.Contains("Progress: " + i * 10 + " %", shown);
         }
         string loaded = PlayerRun.run("wait 0.017", "show");
+        Assert.Contains("BxAds OnLoaded", loaded);
         Assert.True(loaded.IndexOf("BxAds OnLoaded") < loaded.IndexOf("scene SceneMainMenu"));
         Assert.Contains("buttons: btn_play, btn_options, btn_help, btn_leaderboard, btn_rate, btn_share, btn_Achivements, btn_removeads", loaded);
         // Main guardo la musica del menu (MusicSource) y PrefabsList
