@@ -158,18 +158,9 @@ public static class SelectionScenes
         Transform gui = SelectionScenes.gui("GuiModeSelection");
         GameObject back = Build.button("Button_Back", "btn_back", gui, Left, Top, Front);
         Build.add<GuiModeSelection>(gui.gameObject, "Layer", AllLayers, "_button_Back", back,
-            "_button_OneWay", mode(gui, "Button_OneWay", "btn_oneway", "OneWay", -5),
-            "_button_TwoWay", mode(gui, "Button_TwoWay", "btn_twoway", "TwoWay", 0),
-            "_button_Race", mode(gui, "Button_Race", "btn_race", "Race", 5));
-    }
-
-    // Un modo: la tarjeta (OneWay, TwoWay, Race) va delante de su boton btn_xxx y lo tapa, asi el toque
-    // empieza y termina sobre la tarjeta, que es lo que GuiModeSelection mira al soltar
-    private static GameObject mode(Transform parent, string name, string press, string card, float x)
-    {
-        GameObject button = Build.button(name, press, parent, x, 0, Front);
-        Build.box(card, button.transform, 0, 0, -1, 3.5f, 5);
-        return button;
+            "_button_OneWay", Build.button("Button_OneWay", "btn_oneway", gui, -5, 0, Front),
+            "_button_TwoWay", Build.button("Button_TwoWay", "btn_twoway", gui, 0, 0, Front),
+            "_button_Race", Build.button("Button_Race", "btn_race", gui, 5, 0, Front));
     }
 
     private static void timeSelection()

@@ -34,7 +34,7 @@ public static class StartScenes
         GameObject rate = Build.button("Button_Rate", "btn_rate", t, -6, -3.5f);
         GameObject share = Build.button("Button_Share", "btn_share", t, -3, -3.5f);
         GameObject achievements = Build.button("Button_Achivements", "btn_Achivements", t, 3, -3.5f);
-        GameObject removeads = Build.button("Button_RemoveAds", "btn_removeads", t, 6, 3.5f);
+        GameObject removeads = Build.button("Button_RemoveAds", "btn_removeads", t, 6, -3.5f);
 
         // El boton de quitar anuncios parpadea: su sprite necesita un material
         SpriteRenderer removeadsSprite = removeads.GetComponentsInChildren<SpriteRenderer>()[0];

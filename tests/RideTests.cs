@@ -59,7 +59,7 @@ public class RideTests
     [Fact]
     public void RideGoesFromTutorialAndCountdownToSpeedScoreAndTime()
     {
-        ride("OneWay");
+        ride("btn_oneway");
         string first = PlayerRun.run("show");
         Assert.Contains("scene SceneInGame", first);
         Assert.Equal("sprite tutorial_buttons", label(first, "Sprite_Tutorial"));
@@ -110,7 +110,7 @@ public class RideTests
     [Fact]
     public void TiltAndTouchAreasRideAndPauseChangesTheInputMode()
     {
-        ride("OneWay", "btn_day", "btn_inputmode1");
+        ride("btn_oneway", "btn_day", "btn_inputmode1");
         Assert.Equal("sprite tutorial_tilt", label(PlayerRun.run("show"), "Sprite_Tutorial"));
         play();
         PlayerRun.run("hold area_accelerate 3");
@@ -140,7 +140,7 @@ public class RideTests
     [Fact]
     public void TwoWayCountsOppositeLaneDistanceAndNightLightsTheBike()
     {
-        Assert.Contains("scene SceneInGameNight", ride("TwoWay", "btn_night"));
+        Assert.Contains("scene SceneInGameNight", ride("btn_twoway", "btn_night"));
         play();
         Assert.True(bike.GetComponent<CarController>().frontLights[0].enabled);
         Assert.Equal(0.23f, GameObject.Find("SunLight").light.color.r, 2);
@@ -158,7 +158,7 @@ public class RideTests
     [Fact]
     public void OvertakeCountsOnceAboveTheMinimumSpeedAndHornGivesWay()
     {
-        ride("OneWay");
+        ride("btn_oneway");
         play();
         // A 20 km/h el auto que queda atras no cuenta
         IACarController slow = place(5, 3);
@@ -192,7 +192,7 @@ public class RideTests
     [Fact]
     public void CrashesTakeHealthAndAboveHundredThrowTheRider()
     {
-        ride("OneWay");
+        ride("btn_oneway");
         play();
         PlayerRun.run("hold btn_accelerate 2");
         Assert.True(kph < 100);
@@ -225,7 +225,7 @@ public class RideTests
     [Fact]
     public void FullThrottleReachesTheCheckpointThatAddsTimeAndScoreAndTheRoadGoesOn()
     {
-        ride("OneWay");
+        ride("btn_oneway");
         play();
         eRoadType firstRoad = game.getRoadType();
         float timer = 0, score = 0;
@@ -259,7 +259,7 @@ public class RideTests
     [Fact]
     public void RaceShowsTheRivalAndEndsWithWinOrLoseAtTheCheckpoint()
     {
-        ride("Race");
+        ride("btn_race");
         play();
         string racing = PlayerRun.run("hold btn_accelerate 3", "show");
         GameObject rival = GameObject.FindWithTag("IACarRace");
@@ -295,7 +295,7 @@ public class RideTests
     [Fact]
     public void PauseResumesRestartsAndGoesToTheMenuSavingCoins()
     {
-        ride("OneWay");
+        ride("btn_oneway");
         play();
         PlayerRun.run("hold btn_accelerate 2");
         string paused = PlayerRun.run("tap btn_pause", "show");
@@ -343,7 +343,7 @@ public class RideTests
     [Fact]
     public void TimeOutEndsTheRideWithScorePartsCoinsAndLeaderboards()
     {
-        ride("OneWay");
+        ride("btn_oneway");
         play();
         PlayerRun.run("hold btn_accelerate 20", "hold btn_brake 10", "wait 46");
         Assert.Equal(eGameState.end, game.getGameState());

@@ -1,6 +1,7 @@
 // Pruebas de las pantallas de seleccion (trabajos 4-8): moto, tienda, conductor, modo, dia o noche y controles.
 using System;
 using System.Linq;
+using System.Reflection;
 using Market;
 using UnityEngine;
 using Xunit;
@@ -22,6 +23,21 @@ public class SelectionTests
     private static void give(float coins)
     {
         Store.Instance.Give(Store.Instance.FindCoin(), coins);
+    }
+
+    // Un toque que se corre un poco sin salir del boton antes de soltarlo; devuelve lo impreso
+    private static string slide(string name)
+    {
+        int from = PlayerRun.all().Length;
+        Vector3 p = Camera.allCameras.First(c => c.name == "GUI Camera").WorldToScreenPoint(GameObject.Find(name).transform.position);
+        foreach (TouchPhase phase in new[] { TouchPhase.Began, TouchPhase.Moved, TouchPhase.Ended })
+        {
+            Input.setTouches(new Touch(0, new Vector2(phase == TouchPhase.Began ? p.x : p.x + 3, p.y), phase));
+            Player.frame();
+        }
+        Input.setTouches();
+        PlayerRun.run("wait 1");
+        return PlayerRun.all().Substring(from);
     }
 
     // Trabajo 4: la pantalla de motos muestra el dinero y la primera moto, propia; siete motos en rueda
@@ -220,24 +236,31 @@ public class SelectionTests
 
         Assert.Contains("scene SceneModeSelection", PlayerRun.run("tap btn_play"));
         Assert.Equal(ePlayerConductorType.SexyGirl, Configuration.Instance.getPlayerConductorType());
+        // Al abrir el juego otra vez, el conductor guardado sigue elegido
+        typeof(Configuration).GetField("g_instance", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
+        Assert.Equal(ePlayerConductorType.SexyGirl, Configuration.Instance.getPlayerConductorType());
         Assert.Contains("rider: SexyGirl(Clone)", PlayerRun.run("tap btn_back", "show"));
         Assert.Contains("scene SceneCarSelection", PlayerRun.run("tap btn_back"));
         Assert.Contains("scene SceneCarSelection", PlayerRun.run("tap btn_play", "key Escape"));
         Assert.DoesNotContain("exception", PlayerRun.all());
     }
 
-    // Trabajo 7: el toque termina en la tarjeta del modo, que queda en Configuration
+    // Trabajo 7: el boton del modo, tocado o con el dedo corrido sobre el, deja el modo en Configuration
     [Fact]
     public void ModeSelectionKeepsTheChosenMode()
     {
         string shown = PlayerRun.start("tap btn_play", "tap btn_play", "tap btn_play", "show");
-        Assert.Equal(new[] { "btn_back", "OneWay", "TwoWay", "Race" }, buttons(shown));
+        Assert.Equal(new[] { "btn_back", "btn_oneway", "btn_twoway", "btn_race" }, buttons(shown));
         foreach (eGameMode mode in new[] { eGameMode.OneWay, eGameMode.TwoWay, eGameMode.Race })
         {
-            Assert.Contains("scene SceneTimeSelection", PlayerRun.run("tap " + mode));
+            Assert.Contains("scene SceneTimeSelection", PlayerRun.run("tap btn_" + mode.ToString().ToLower()));
             Assert.Equal(mode, Configuration.Instance.getGameMode());
             Assert.Contains("scene SceneModeSelection", PlayerRun.run(mode == eGameMode.Race ? "key Escape" : "tap btn_back"));
         }
+        shown = slide("btn_twoway");
+        Assert.Contains("scene SceneTimeSelection", shown);
+        Assert.DoesNotContain("exception", shown);
+        Assert.Contains("scene SceneModeSelection", PlayerRun.run("tap btn_back"));
         Assert.Contains("scene SceneConductorSelection", PlayerRun.run("tap btn_back"));
         Assert.Contains("scene SceneConductorSelection", PlayerRun.run("tap btn_play", "key Escape"));
         Assert.DoesNotContain("exception", PlayerRun.all());
@@ -247,7 +270,7 @@ public class SelectionTests
     [Fact]
     public void TimeThenInputSelectionTheFirstTime()
     {
-        string shown = PlayerRun.start("tap btn_play", "tap btn_play", "tap btn_play", "tap OneWay", "tap btn_day", "show");
+        string shown = PlayerRun.start("tap btn_play", "tap btn_play", "tap btn_play", "tap btn_oneway", "tap btn_day", "show");
         Assert.Contains("BxAds SaveEvent TimeSelection SelectionMode OneWay-DAY OneWay-DAY", shown);
         Assert.Contains("scene SceneInputSelection", shown);
         Assert.Contains("InputMode2_On: sprite InputMode2_On", shown);       // el modo de botones, el de siempre
@@ -265,18 +288,18 @@ public class SelectionTests
         Assert.Contains("scene SceneTimeSelection", PlayerRun.run("key Escape"));
         Assert.Contains("scene SceneModeSelection", PlayerRun.run("tap btn_back"));
         Assert.False(Configuration.Instance.getInputSelectionShowed());
-        Assert.Contains("scene SceneInGameNight", PlayerRun.run("tap Race", "tap btn_night", "tap btn_play"));
+        Assert.Contains("scene SceneInGameNight", PlayerRun.run("tap btn_race", "tap btn_night", "tap btn_play"));
         Assert.True(Configuration.Instance.getInputSelectionShowed());
         Assert.DoesNotContain("exception", PlayerRun.all());
     }
 
-    // Ya elegidos los controles, dia o noche abre la carrera directamente
+    // Ya elegidos los controles, dia o noche abre la carrera directamente (aunque el dedo se corra sobre el boton)
     [Fact]
     public void AfterTheInputSelectionTimeOpensTheRide()
     {
         PlayerRun.start();
         Configuration.Instance.setInputSelectionShowed();       // como lo deja el boton de jugar de los controles
-        string shown = PlayerRun.run("tap btn_play", "tap btn_play", "tap btn_play", "tap TwoWay", "tap btn_day");
+        string shown = PlayerRun.run("tap btn_play", "tap btn_play", "tap btn_play", "tap btn_twoway") + slide("btn_day");
         Assert.Contains("scene SceneInGame\n", shown);
         Assert.DoesNotContain("SceneInputSelection", shown);
         Assert.False(Configuration.Instance.getNightMode());

@@ -246,7 +246,8 @@ public class GuiCarSelection : MonoBehaviour {
                         break;
 					case "btn_buy":
 						_buyType = eBuyType.Car;
-						_guiConfirm = GameObject.Instantiate(GuiConfirmPrefab) as GameObject;
+						if (_guiConfirm == null)
+							_guiConfirm = GameObject.Instantiate(GuiConfirmPrefab) as GameObject;
 						break;
 					case "btn_buyupgradeEngine":
 						_TimerInvoke = _Button_BuyUpgradeEngine.gameObject.GetComponent<ButtonEffect>().setAnimacionBotonEnd(true);
@@ -452,7 +453,7 @@ public class GuiCarSelection : MonoBehaviour {
 				OnPointer (touchPosition);
 			}
 			
-			OnPointerHold(Input.mousePosition);
+			OnPointerHold(touchPosition);
 		}
 	}
 	

@@ -1,4 +1,4 @@
-// Stand-in for Unity 4's Input: touches, keys, the accelerometer and the mouse position are what the player
+// Stand-in for Unity 4's Input: touches, keys and the accelerometer are what the player
 // (the example) sets for the frame. No keyboard axes: GetAxis answers 0 and GetKey false.
 namespace UnityEngine
 {
@@ -35,11 +35,9 @@ namespace UnityEngine
         private static Touch[] _touches = new Touch[0];
         private static KeyCode _keyDown = KeyCode.None;
         private static Vector3 _acceleration;
-        private static Vector3 _mousePosition;
 
         public static Touch[] touches { get { return (Touch[])_touches.Clone(); } }
         public static Vector3 acceleration { get { return _acceleration; } }
-        public static Vector3 mousePosition { get { return _mousePosition; } }
 
         public static bool GetKeyDown(KeyCode key) { return key != KeyCode.None && key == _keyDown; }
         public static bool GetKey(string name) { return false; }
@@ -49,8 +47,6 @@ namespace UnityEngine
         public static void setTouches(params Touch[] touches)
         {
             _touches = touches;
-            if (touches.Length > 0)
-                _mousePosition = touches[touches.Length - 1].position;
         }
 
         public static void setKeyDown(KeyCode key) { _keyDown = key; }

@@ -31,6 +31,8 @@ namespace UnityEngine
 
         public static float Clamp01(float value) { return Clamp(value, 0f, 1f); }
         public static float Floor(float f) { return (float)Math.Floor(f); }
+        public static float Tan(float f) { return (float)Math.Tan(f); }
+        public static float Atan(float f) { return (float)Math.Atan(f); }
         public static int RoundToInt(float f) { return (int)Math.Round(f); }
 
         public static float LerpAngle(float a, float b, float t)

@@ -52,6 +52,7 @@ public class Configuration
         _inputMode.turnMode = (eInputMode)PlayerPrefs.GetInt("TurnMode", (int)eInputMode.Bottoms);
         _inputMode.accelerateMode = (eInputMode)PlayerPrefs.GetInt("AccelerationMode", (int)eInputMode.Gesture);
         _playerCarType = (ePlayerCarType)PlayerPrefs.GetInt("PlayerCar");
+        _playerConductorType = (ePlayerConductorType)PlayerPrefs.GetInt("PlayerConductor");
         _soundEnabled = PlayerPrefs.GetInt("Sound", 1) == 1 ? true : false;
         _musicEnabled = PlayerPrefs.GetInt("Music", 1) == 1 ? true : false;
     }

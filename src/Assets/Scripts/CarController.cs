@@ -296,7 +296,7 @@ public class CarController : MonoBehaviour
 								tVelocity += handling.handlingForce * inputer.horizontal * Time.deltaTime * 2.0f;
 								if (Mathf.Abs (tVelocity) > 20.0f + handling.handlingForce * 0.05f) {
 										tVelocity = tVelocity / Mathf.Abs (tVelocity);
-										tVelocity *= (10.0f + handling.handlingForce * 0.05f);
+										tVelocity *= (20.0f + handling.handlingForce * 0.05f);
 								}
 				
 								//Velocidad en eje z (y)
@@ -853,7 +853,7 @@ public class CarController : MonoBehaviour
 										}
 								}
 
-								return UnityEngine.Random.Range (-1, 1);
+								return UnityEngine.Random.Range (0, 2) * 2 - 1;
 						}
 				}
 
@@ -1474,7 +1474,7 @@ public class CarController : MonoBehaviour
 						//Ajuste de unicidad de los rayos....
 						if (_game.getNitro () < MaxNitro || val < 0) {
 						   	if (val < 0) {	
-									if (Mathf.Abs (GameObject.FindWithTag ("PlayerCar").transform.rotation.x) < Mathf.Abs (angRot.x)) {
+									if (Mathf.Abs (Mathf.DeltaAngle (0, GameObject.FindWithTag ("PlayerCar").transform.rotation.eulerAngles.x)) < Mathf.Abs (angRot.x)) {
 											GameObject.FindWithTag ("PlayerCar").transform.Rotate (Vector3.left * Time.deltaTime * 15);
 									}
 									NivelNitro = ConsumoNitro * -1;

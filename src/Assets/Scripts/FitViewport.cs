@@ -15,7 +15,8 @@ public class FitViewport : MonoBehaviour
 			switch (scaleMode)
 			{
 				case ScaleMode.ScaleAndCrop:
-					camera.orthographicSize *= (virtualAspectRatio / currAspectRatio);
+					if (virtualAspectRatio < currAspectRatio)
+						camera.orthographicSize *= (virtualAspectRatio / currAspectRatio);
 					break;
 
 				case ScaleMode.ScaleToFit:
@@ -34,12 +35,13 @@ public class FitViewport : MonoBehaviour
 			switch (scaleMode)
 			{
 				case ScaleMode.ScaleAndCrop:
-					camera.fieldOfView *= (virtualAspectRatio / currAspectRatio);
+					if (virtualAspectRatio < currAspectRatio)
+						camera.fieldOfView = 2f * Mathf.Atan(Mathf.Tan(camera.fieldOfView * 0.5f * Mathf.Deg2Rad) * (virtualAspectRatio / currAspectRatio)) * Mathf.Rad2Deg;
 					break;
 
 				case ScaleMode.ScaleToFit:
 					if (virtualAspectRatio > currAspectRatio)
-						camera.fieldOfView *= (virtualAspectRatio / currAspectRatio);
+						camera.fieldOfView = 2f * Mathf.Atan(Mathf.Tan(camera.fieldOfView * 0.5f * Mathf.Deg2Rad) * (virtualAspectRatio / currAspectRatio)) * Mathf.Rad2Deg;
 					break;
 
 				case ScaleMode.StretchToFill:

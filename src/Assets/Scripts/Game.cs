@@ -153,6 +153,7 @@ public class Game : MonoBehaviour
             _timer = 0;
 
         _checkPointCount = 0;
+        _CheckpointInThisGame = 0;
         _score = 0;
         _healt = MaxHealth;
         _Nitrolevel = 0;
@@ -783,7 +784,7 @@ public class Game : MonoBehaviour
 
     public void setCrashGlass(bool val)
     {
-        _hud.setCrashGlass(true);
+        _hud.setCrashGlass(val);
     }
     //========================================================================================================================================
     // SETTERS

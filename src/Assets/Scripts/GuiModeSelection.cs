@@ -33,15 +33,15 @@ public class GuiModeSelection : MonoBehaviour
 					GameObject theObjectHit		= camHit.transform.gameObject;
 					switch ( theObjectHit.name ) {
 					case "btn_oneway":
-						_ObjectPressed = theObjectHit.gameObject;
+						_ObjectPressed = theObjectHit.transform.parent.gameObject;
 						_TimerInvoke = _button_OneWay.gameObject.GetComponent<ButtonEffect>().setAnimacionBoton(true);
 						break;
 					case "btn_twoway":
-						_ObjectPressed = theObjectHit.gameObject;
+						_ObjectPressed = theObjectHit.transform.parent.gameObject;
 						_TimerInvoke = _button_TwoWay.gameObject.GetComponent<ButtonEffect> ().setAnimacionBoton(true);
 						break;
 					case "btn_race":
-						_ObjectPressed = theObjectHit.gameObject;
+						_ObjectPressed = theObjectHit.transform.parent.gameObject;
 						_TimerInvoke = _button_Race.gameObject.GetComponent<ButtonEffect> ().setAnimacionBoton(true);
 						break;
 					case "btn_back":
@@ -64,15 +64,15 @@ public class GuiModeSelection : MonoBehaviour
 				if (Contact) {
 					GameObject theObjectHit		= camHit.transform.gameObject;
 					switch ( theObjectHit.name ) {
-					case "OneWay":
+					case "btn_oneway":
 						_TimerInvoke = _button_OneWay.gameObject.GetComponent<ButtonEffect>().setAnimacionBotonEnd(true);
 						Invoke("goOneWay", _TimerInvoke);
 						break;
-					case "TwoWay":
+					case "btn_twoway":
 						_TimerInvoke = _button_TwoWay.gameObject.GetComponent<ButtonEffect> ().setAnimacionBotonEnd(true);
 						Invoke("goTwoWay", _TimerInvoke);
 						break;
-					case "Race":
+					case "btn_race":
 						_TimerInvoke = _button_Race.gameObject.GetComponent<ButtonEffect> ().setAnimacionBotonEnd(true);
 						Invoke("goRace", _TimerInvoke);
 						break;

@@ -69,7 +69,7 @@ public class Main : MonoBehaviour, IBXListener
     //================================================================================================
     void Update()
     {
-        _progressBar.SetFloat("_Width", state * 0.1f);
+        _progressBar.SetFloat("_Width", Mathf.Min(state, 10) * 0.1f);
 
         if (text != null)
         {

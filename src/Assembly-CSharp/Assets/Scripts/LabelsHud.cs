@@ -67,7 +67,7 @@ public class LabelsHud : MonoBehaviour
 				this.FlechitaDistancia.transform.localPosition = new Vector3(0,0,0);
 				if(FlechitaDistancia.transform.localRotation.eulerAngles.z > 45f)
 				{
-					this.FlechitaDistancia.transform.Rotate(new Vector3(0,0,90));
+					this.FlechitaDistancia.transform.Rotate(new Vector3(0,0,180));
 				}
 			}
 			else if(this._game.getIACarDistance() >= 100) 
@@ -79,7 +79,7 @@ public class LabelsHud : MonoBehaviour
 				this.FlechitaDistancia.transform.localPosition = new Vector3(0,0,0);
 				if(FlechitaDistancia.transform.localRotation.eulerAngles.z > 45f)
 				{
-					this.FlechitaDistancia.transform.Rotate(new Vector3(0,0,90));
+					this.FlechitaDistancia.transform.Rotate(new Vector3(0,0,180));
 				}
 			}
 			else if(this._game.getIACarDistance() >= 0) 

@@ -50,11 +50,11 @@ public class GuiTimeSelection : MonoBehaviour
 					switch (gameObject.name) {
 						
 					case "btn_day":
-						_ObjectPressed = gameObject.gameObject;
+						_ObjectPressed = gameObject.transform.parent.gameObject;
 						_TimerInvoke = _button_Day.gameObject.GetComponent<ButtonEffect> ().setAnimacionBoton (true);
 						break;
 					case "btn_night":
-						_ObjectPressed = gameObject.gameObject;
+						_ObjectPressed = gameObject.transform.parent.gameObject;
 						_TimerInvoke = _button_Night.gameObject.GetComponent<ButtonEffect> ().setAnimacionBoton (true);
 						break;
 					case "btn_back":

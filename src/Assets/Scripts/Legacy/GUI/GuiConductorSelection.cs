@@ -40,7 +40,7 @@ public class GuiConductorSelection : MonoBehaviour
 	private GameObject _selectedConductor;
 	private GameObject _guiConfirm;
 	
-	Color color = new Color();
+	Color color = Color.white;
 	Color colorPISO = new Color();
 	
 	ePlayerConductorType[] _orderConductorType = new ePlayerConductorType[3];
@@ -400,7 +400,7 @@ public class GuiConductorSelection : MonoBehaviour
 				OnPointer(position);
 			}
 
-			OnPointerHold(Input.mousePosition);
+			OnPointerHold(position);
 		}
 	}
 	

@@ -316,7 +316,6 @@ public class GuiEndGame : MonoBehaviour, IBXListener
 		if(BxAds.GetInstance().IsAdRewardAvailable())
 		{
 			Text_Popup_Reward.text = _CoinsRewards.ToString();
-			Text_Popup_Reward.text = "10,000";
 			_Popup_Reward.SetActive(true);
 			Market.Store.Instance.Give(Market.Store.Instance.FindCoin(), BxAds.GetInstance().GetAdReward());
 		}
