@@ -88,7 +88,7 @@ public static class Commands
         return float.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out value);
     }
 
-    private static Camera guiCamera()
+    public static Camera guiCamera()
     {
         foreach (Camera c in Camera.allCameras)
             if (c.name == "GUI Camera")

@@ -29,7 +29,7 @@ public class SelectionTests
     private static string slide(string name)
     {
         int from = PlayerRun.all().Length;
-        Vector3 p = Camera.allCameras.First(c => c.name == "GUI Camera").WorldToScreenPoint(GameObject.Find(name).transform.position);
+        Vector3 p = Commands.guiCamera().WorldToScreenPoint(GameObject.Find(name).transform.position);
         foreach (TouchPhase phase in new[] { TouchPhase.Began, TouchPhase.Moved, TouchPhase.Ended })
         {
             Input.setTouches(new Touch(0, new Vector2(phase == TouchPhase.Began ? p.x : p.x + 3, p.y), phase));
