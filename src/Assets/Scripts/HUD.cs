@@ -28,20 +28,20 @@ public class HUD : MonoBehaviour
 	
 	public void init()
 	{
-		sInputMode sInputMode = Configuration.Instance.getInputMode();
+		sInputMode inputMode = Configuration.Instance.getInputMode();
 		this.Input1.SetActive(false);
 		this.Input2.SetActive(false);
 		this.Input3.SetActive(false);
 		this._CrashGlass.SetActive(false);
-		if (sInputMode.turnMode == eInputMode.turnAccelerometer && sInputMode.accelerateMode == eInputMode.accelerateTouchArea)
+		if (inputMode.turnMode == eInputMode.turnAccelerometer && inputMode.accelerateMode == eInputMode.accelerateTouchArea)
 		{
 			this.Input1.SetActive(true);
 		}
-		if (sInputMode.turnMode == eInputMode.turnTouchButton && sInputMode.accelerateMode == eInputMode.accelerateTouchButton)
+		if (inputMode.turnMode == eInputMode.turnTouchButton && inputMode.accelerateMode == eInputMode.accelerateTouchButton)
 		{
 			this.Input2.SetActive(true);
 		}
-		if (sInputMode.turnMode == eInputMode.turnTouchArea && sInputMode.accelerateMode == eInputMode.accelerateAutomatic)
+		if (inputMode.turnMode == eInputMode.turnTouchArea && inputMode.accelerateMode == eInputMode.accelerateAutomatic)
 		{
 			this.Input3.SetActive(true);
 		}
@@ -86,12 +86,10 @@ public class HUD : MonoBehaviour
 	{
 		Ray ray = _guiCamera.ScreenPointToRay(position);
 		RaycastHit hit = default(RaycastHit);
-		bool flag = Physics.Raycast(ray, out hit, 20f, this.Layer);
-		if (flag)
+		if (Physics.Raycast(ray, out hit, 20f, this.Layer))
 		{
 			GameObject gameObject = hit.transform.gameObject;
-			string name = gameObject.name;
-			switch (name)
+			switch (gameObject.name)
 			{
 			case "btn_accelerate":
 				this.TouchAccelerate = true;
@@ -129,12 +127,10 @@ public class HUD : MonoBehaviour
 	{
 		Ray ray = _guiCamera.ScreenPointToRay(position);
 		RaycastHit hit = default(RaycastHit);
-		bool flag = Physics.Raycast(ray, out hit, 10f, this.Layer);
-		if (flag)
+		if (Physics.Raycast(ray, out hit, 10f, this.Layer))
 		{
 			GameObject gameObject = hit.transform.gameObject;
-			string name = gameObject.name;
-			switch (name)
+			switch (gameObject.name)
 			{
 			case "btn_horn":
 				this.TouchHorn = true;
@@ -147,7 +143,7 @@ public class HUD : MonoBehaviour
 				this._game.setGameState(eGameState.pause);
 				break;
 			case "Sprite_Tutorial":
-				gameObject.gameObject.SetActive(false);
+				gameObject.SetActive(false);
 				Configuration.Instance.setTutorialShowed();
 				break;
 			}
@@ -172,16 +168,16 @@ public class HUD : MonoBehaviour
 		for (int i = 0; i < touches.Length; i++)
 		{
 			Touch touch = touches[i];
-			Vector3 zero = Vector3.zero;
-			zero.x = touch.position.x;
-			zero.y = touch.position.y;
+			Vector3 position = Vector3.zero;
+			position.x = touch.position.x;
+			position.y = touch.position.y;
 			if (touch.phase == TouchPhase.Began)
 			{
-				this.OnPointerDown(zero);
+				this.OnPointerDown(position);
 			}
 			else
 			{
-				this.OnPointerHold(zero);
+				this.OnPointerHold(position);
 			}
 		}
 		if (Configuration.Instance.getInputMode().accelerateMode == eInputMode.accelerateAutomatic && !this.TouchBrake)
@@ -193,25 +189,25 @@ public class HUD : MonoBehaviour
 	
 	private void leerEjes()
 	{
-		float axis = Input.GetAxis("Horizontal");
-		float axis2 = Input.GetAxis("Vertical");
+		float horizontal = Input.GetAxis("Horizontal");
+		float vertical = Input.GetAxis("Vertical");
 		if (Input.GetKey("n"))
 		{
 			this.TouchNitro = true;
 		}
-		if (axis2 > 0.1f)
+		if (vertical > 0.1f)
 		{
 			this.TouchAccelerate = true;
 		}
-		else if (axis2 < -0.1f)
+		else if (vertical < -0.1f)
 		{
 			this.TouchBrake = true;
 		}
-		if (axis > 0.05f)
+		if (horizontal > 0.05f)
 		{
 			this.TouchTurnRight = true;
 		}
-		else if (axis < -0.05f)
+		else if (horizontal < -0.05f)
 		{
 			this.TouchTurnLeft = true;
 		}
@@ -222,20 +218,20 @@ public class HUD : MonoBehaviour
 	{
 		if (Configuration.Instance.getInputMode().turnMode == eInputMode.turnAccelerometer)
 		{
-			Vector3 zero = Vector3.zero;
+			Vector3 tilt = Vector3.zero;
 			if (Mathf.Abs(Input.acceleration.x) > 0.1f)
 			{
-				zero.x = Input.acceleration.x * 3f;
+				tilt.x = Input.acceleration.x * 3f;
 			}
 			else
 			{
-				zero.x = 0f;
+				tilt.x = 0f;
 			}
-			if (Mathf.Abs(zero.x) > 1f)
+			if (Mathf.Abs(tilt.x) > 1f)
 			{
-				zero.x /= Mathf.Abs(zero.x);
+				tilt.x /= Mathf.Abs(tilt.x);
 			}
-			this.ejeX = zero.x;
+			this.ejeX = tilt.x;
 			return true;
 		}
 		return false;
