@@ -337,7 +337,7 @@ public class Game : MonoBehaviour
         _Padre.name = "Roads";
 
         GameObject firstRoad = (GameObject)Instantiate(_PrefabsList.getRandomRoad(_roadType), new Vector3(0, 0, 0), new Quaternion(0, 0, 0, 0));
-        Transform frontLimit = ((GameObject)GameObject.Find("FrontLimit")).transform;
+        Transform frontLimit = GameObject.Find("FrontLimit").transform;
         firstRoad.transform.parent = _Padre.transform;
 
         firstRoad = (GameObject)Instantiate(_PrefabsList.getRandomRoad(_roadType), new Vector3(0, 0, frontLimit.transform.position.z), new Quaternion(0, 0, 0, 0));

@@ -253,7 +253,7 @@ public class GuiEndGame : MonoBehaviour, IBXListener
 	
 	private void goRemoveAds()
 	{
-		Market.Store.Instance.buyRemoveAds(new Market.TransactionHandler(buySuccess));
+		Market.Store.Instance.buyRemoveAds(buySuccess);
 	}
 	
 	private void goAdsReward()

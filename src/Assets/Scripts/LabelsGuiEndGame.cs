@@ -44,7 +44,7 @@ public class LabelsGuiEndGame : MonoBehaviour
 			{
 				LabelGameOver.text = "You Win";
 				float bonus = lGame.ScoreWinRace * (Configuration.Instance.getIndexCarSelect() + 1);
-				MoneyLabelCheckpoints.text = ((float)(bonus * lGame.getCoeficienteMoney())).ToString("n0");
+				MoneyLabelCheckpoints.text = (bonus * lGame.getCoeficienteMoney()).ToString("n0");
 				
 			}
 			else
@@ -57,11 +57,11 @@ public class LabelsGuiEndGame : MonoBehaviour
 		{
 			LabelCheckPoint.text = "CheckPoints";
 			LabelGameOver.text = "Game Over";
-			MoneyLabelCheckpoints.text = ((float)(lGame.getCheckPointCount() * lGame.ScoreCheckpoint * lGame.getCoeficienteMoney() )).ToString("n0");
+			MoneyLabelCheckpoints.text = (lGame.getCheckPointCount() * lGame.ScoreCheckpoint * lGame.getCoeficienteMoney() ).ToString("n0");
 			InfoLabelCheckpoints.text = lGame.getCheckPointCount().ToString("n0");
 		}
 		LabelScore.text = "score "+lGame.getScore().ToString("n0");
-		LabelMoney.text = "total "+((float)(lGame.getScore() * lGame.getCoeficienteMoney())).ToString("n0");
+		LabelMoney.text = "total "+(lGame.getScore() * lGame.getCoeficienteMoney()).ToString("n0");
 		if(lGame.getScore() * lGame.getCoeficienteMoney() >= 15000f)
 		{
 			BxAds.GetInstance().GPUnlockAchievement("ACHIEVEMENT_ID_SCORE_15000");
@@ -96,9 +96,9 @@ public class LabelsGuiEndGame : MonoBehaviour
 		InfoLabelOppositeDistance.text = (lGame.getOppositeDistance()/1000f).ToString("n1")+ " Km";
 		InfoLabelHighSpeedTime.text = lGame.getTotalHighSpeedTime().ToString("n1")+ "s";
 		InfoLabelOverTakes.text= lGame.getOverTakes().ToString("n0");
-		MoneyLabelDistance.text = ((float)lGame.getDistance() * lGame.ScoreDistance * lGame.getCoeficienteMoney()).ToString("n0");
-		MoneyLabelOppositeDistance.text = ((float)lGame.getOppositeDistance() * lGame.ScoreOppositeDistance* lGame.getCoeficienteMoney()).ToString("n0");
-		MoneyLabelHighSpeedTime.text = ((float)lGame.getTotalHighSpeedTime() * lGame.ScoreHighSpeedTime* lGame.getCoeficienteMoney()).ToString("n0");
+		MoneyLabelDistance.text = (lGame.getDistance() * lGame.ScoreDistance * lGame.getCoeficienteMoney()).ToString("n0");
+		MoneyLabelOppositeDistance.text = (lGame.getOppositeDistance() * lGame.ScoreOppositeDistance* lGame.getCoeficienteMoney()).ToString("n0");
+		MoneyLabelHighSpeedTime.text = (lGame.getTotalHighSpeedTime() * lGame.ScoreHighSpeedTime* lGame.getCoeficienteMoney()).ToString("n0");
 		MoneyLabelOverTakes.text = ((float)lGame.getOverTakes() * lGame.ScoreOverTake* lGame.getCoeficienteMoney()).ToString("n0");
 	}
 	

@@ -130,7 +130,7 @@ public class Main : MonoBehaviour, IBXListener
 
     private void loadMusic(string pName)
     {
-        Object _music = Resources.Load(pName);
+        Resources.Load(pName);
     }
 
     //================================================================================================
