@@ -150,9 +150,9 @@ public class CarController : MonoBehaviour
 			
 						handling.upgrade (tUpgradeTicket.upgradeLevel);
 				} else {
-						engine.upgrade (3);
-						breakSystem.upgrade (3);
-						handling.upgrade (3);
+						engine.upgrade (Common.cMaxUpgrade);
+						breakSystem.upgrade (Common.cMaxUpgrade);
+						handling.upgrade (Common.cMaxUpgrade);
 				}
 		}
 
@@ -1252,11 +1252,11 @@ public class CarController : MonoBehaviour
 				public float RPM;      //Motor rpm
 		
 				public float maxRPM {
-						get{ return (_maxRPM * (1 + 0.05f * upgradeLevel)); }
+						get{ return (_maxRPM * (1 + Common.cCoeficienteUpgrade * upgradeLevel)); }
 				}
 
 				public float force {
-						get{ return (_force * (1 + 0.05f * upgradeLevel)); }
+						get{ return (_force * (1 + Common.cCoeficienteUpgrade * upgradeLevel)); }
 						set{ _force += value; }
 				}
 		
@@ -1289,13 +1289,13 @@ public class CarController : MonoBehaviour
 				{
 						int _upgradeLevel;
 				
-						if (upgradeLevel == 3) {
+						if (upgradeLevel == Common.cMaxUpgrade) {
 								_upgradeLevel = upgradeLevel;
 						} else {
 								_upgradeLevel = upgradeLevel + 1;
 						}
 				
-						return (_maxRPM * (1 + 0.05f * _upgradeLevel)) * 0.01f;
+						return (_maxRPM * (1 + Common.cCoeficienteUpgrade * _upgradeLevel)) * 0.01f;
 				}
 
 				public void SetRMP0 (float val)
@@ -1339,7 +1339,7 @@ public class CarController : MonoBehaviour
 				{
 						int _upgradeLevel;
 				
-						if (upgradeLevel == 3) {
+						if (upgradeLevel == Common.cMaxUpgrade) {
 								_upgradeLevel = upgradeLevel;
 						} else {
 								_upgradeLevel = upgradeLevel + 1;
@@ -1385,7 +1385,7 @@ public class CarController : MonoBehaviour
 				{
 						int _upgradeLevel;
 				
-						if (upgradeLevel == 3) {
+						if (upgradeLevel == Common.cMaxUpgrade) {
 								_upgradeLevel = upgradeLevel;
 						} else {
 								_upgradeLevel = upgradeLevel + 1;
@@ -1443,7 +1443,7 @@ public class CarController : MonoBehaviour
 						Distance = Vector3.Distance (lastPos, currentPosition);
 						lastPos = currentPosition;
 			
-						this.KPH = pVelocity * 2; //100 = 200km
+						this.KPH = pVelocity * Common.cCoeficienteVelocidad; //100 = 200km
 						this.MPH = this.KPH / 1.609344f;
 				}
 		}

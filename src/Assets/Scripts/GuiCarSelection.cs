@@ -354,13 +354,13 @@ public class GuiCarSelection : MonoBehaviour {
 			TicketCar carTicket = Store.Instance.FindCarTicket((ePlayerCarType)i);
 			if(carTicket.Quantity > 0){
 				TicketCarUpgrade upgrade = Store.Instance.FindUpgradeTicket((ePlayerCarType)i, eUpgradeType.Engine);
-				if(upgrade.upgradeLevel == 3)
+				if(upgrade.upgradeLevel == Common.cMaxUpgrade)
 					carXV750top = true;
 				upgrade = Store.Instance.FindUpgradeTicket((ePlayerCarType)i, eUpgradeType.Brake);
-				if(upgrade.upgradeLevel == 3)
+				if(upgrade.upgradeLevel == Common.cMaxUpgrade)
 					carHondaTop = true;
 				upgrade = Store.Instance.FindUpgradeTicket((ePlayerCarType)i, eUpgradeType.Handling);
-				if(upgrade.upgradeLevel == 3)
+				if(upgrade.upgradeLevel == Common.cMaxUpgrade)
 					carXR650Top = true;
 				
 				
@@ -581,7 +581,7 @@ public class GuiCarSelection : MonoBehaviour {
 		float stock = Store.Instance.FindCoin ().Stock;
 		
 		string tmpStrUpgradePrice = string.Empty;
-		if (tCarUpgrade.upgradeLevel < 3) {
+		if (tCarUpgrade.upgradeLevel < Common.cMaxUpgrade) {
 			tmpStrUpgradePrice = tCarUpgrade.actualPrice.ToString("n0");
 		}
 		
@@ -598,7 +598,7 @@ public class GuiCarSelection : MonoBehaviour {
 		}		
 		
 		/* Si el nivel llego a 3 o no alcanza el dinero, no se puede comprar la mejora */
-		if (tCarUpgrade.upgradeLevel >= 3 || tCarUpgrade.actualPrice > stock) {
+		if (tCarUpgrade.upgradeLevel >= Common.cMaxUpgrade || tCarUpgrade.actualPrice > stock) {
 			switch (pType) {
 			case eUpgradeType.Engine:
 				btn_engine.SetActive (false);
@@ -632,7 +632,7 @@ public class GuiCarSelection : MonoBehaviour {
 		TicketCarUpgrade carUpgrade = Store.Instance.FindUpgradeTicket (_selectedCarType, pType);
 		
 		/* Si el nivel es menor a 3 entonces lo puedo comprar */
-		if (carUpgrade.upgradeLevel < 3) {
+		if (carUpgrade.upgradeLevel < Common.cMaxUpgrade) {
 			Store.Instance.buyCarUpgrade(carUpgrade);
 			showCarInfo ();
 			
@@ -646,7 +646,7 @@ public class GuiCarSelection : MonoBehaviour {
 		TicketCarUpgrade tCarUpgradeEngine = Store.Instance.FindUpgradeTicket (_selectedCarType, eUpgradeType.Engine);
 		TicketCarUpgrade tCarUpgradeHandling = Store.Instance.FindUpgradeTicket (_selectedCarType, eUpgradeType.Handling);
 		
-		if(tCarUpgradeBrake.upgradeLevel == 3 && tCarUpgradeEngine.upgradeLevel == 3 && tCarUpgradeHandling.upgradeLevel == 3)
+		if(tCarUpgradeBrake.upgradeLevel == Common.cMaxUpgrade && tCarUpgradeEngine.upgradeLevel == Common.cMaxUpgrade && tCarUpgradeHandling.upgradeLevel == Common.cMaxUpgrade)
 		{
 			//Manda el evento
 			BxAds.GetInstance().SaveEvent("CarSelection","BuyAllUpgrade",_selectedCarType.ToString(),_selectedCarType.ToString());

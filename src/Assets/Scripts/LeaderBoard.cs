@@ -16,7 +16,7 @@ public class LeaderBoard : MonoBehaviour
     public void reportScore(float pScore)
     {
        
-        BxAds.GetInstance().GPGReportScore(Mathf.RoundToInt(pScore), "YOUR_LEADERBOARD_ID_SCORE");
+        BxAds.GetInstance().GPGReportScore(Mathf.RoundToInt(pScore), Common.IDLeaderBoardScore);
     }
 
     public void reportMaxHighSpeedTime(float pScore)
@@ -26,12 +26,12 @@ public class LeaderBoard : MonoBehaviour
 
     public void reportDistance(float pScore)
     {
-        BxAds.GetInstance().GPGReportScore(Mathf.RoundToInt(pScore), "YOUR_LEADERBOARD_ID_DISTANCE");
+        BxAds.GetInstance().GPGReportScore(Mathf.RoundToInt(pScore), Common.IDLeaderBoardDistance);
     }
 
     public void reportOppositeDistance(float pScore)
     {
-        BxAds.GetInstance().GPGReportScore(Mathf.RoundToInt(pScore), "YOUR_LEADERBOARD_ID_OPPOSITE_DISTANCE");
+        BxAds.GetInstance().GPGReportScore(Mathf.RoundToInt(pScore), Common.IDLeaderBoardOppositeDistance);
     }
 
     public void showLeaderBoard()
