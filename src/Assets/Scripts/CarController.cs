@@ -1298,7 +1298,7 @@ public class CarController : MonoBehaviour
 						return (_maxRPM * (1 + Common.cCoeficienteUpgrade * _upgradeLevel)) * 0.01f;
 				}
 
-				public void SetRMP0 (float val)
+				public void SetRPM (float val)
 				{
 						this.RPM = val;
 				}

@@ -344,9 +344,9 @@ public class GuiCarSelection : MonoBehaviour {
 	//Controla y fija logros según las compras hechas
 	private void buyControl(){
 
-		bool carXV750top = false;
-		bool carXR650Top = false;
-		bool carHondaTop = false;
+		bool engineTop = false;
+		bool handlingTop = false;
+		bool brakeTop = false;
 		int motosEnTop = 0;
 
 		
@@ -355,21 +355,21 @@ public class GuiCarSelection : MonoBehaviour {
 			if(carTicket.Quantity > 0){
 				TicketCarUpgrade upgrade = Store.Instance.FindUpgradeTicket((ePlayerCarType)i, eUpgradeType.Engine);
 				if(upgrade.upgradeLevel == Common.cMaxUpgrade)
-					carXV750top = true;
+					engineTop = true;
 				upgrade = Store.Instance.FindUpgradeTicket((ePlayerCarType)i, eUpgradeType.Brake);
 				if(upgrade.upgradeLevel == Common.cMaxUpgrade)
-					carHondaTop = true;
+					brakeTop = true;
 				upgrade = Store.Instance.FindUpgradeTicket((ePlayerCarType)i, eUpgradeType.Handling);
 				if(upgrade.upgradeLevel == Common.cMaxUpgrade)
-					carXR650Top = true;
+					handlingTop = true;
 				
 				
-				if(carXV750top && carHondaTop && carXR650Top)
+				if(engineTop && brakeTop && handlingTop)
 					motosEnTop++;
 				
-				carXV750top = false;
-				carHondaTop = false;
-				carXR650Top = false;
+				engineTop = false;
+				brakeTop = false;
+				handlingTop = false;
 			}	
 		}
 		if(motosEnTop == 4)	
