@@ -1,4 +1,4 @@
-// Pruebas de la carrera (trabajos 9-11): la partida, la pausa, el fin, y las clases de la carrera (trafico, choque, checkpoint, camino).
+// Pruebas de la carrera: la partida, la pausa, el fin, y las clases de la carrera (trafico, choque, checkpoint, camino).
 using System;
 using System.Globalization;
 using System.Linq;
@@ -55,7 +55,7 @@ public class RideTests
         return car;
     }
 
-    // Trabajo 9: tutorial, cuenta, acelerar, doblar, adelantar, nitro y camara (modo botones)
+    // Tutorial, cuenta, acelerar, doblar, adelantar, nitro y camara (modo botones)
     [Fact]
     public void RideGoesFromTutorialAndCountdownToSpeedScoreAndTime()
     {
@@ -106,7 +106,7 @@ public class RideTests
         Assert.DoesNotContain("exception", PlayerRun.all());
     }
 
-    // Trabajos 9 y 10: inclinar con las areas, y en la pausa los controles de areas con aceleracion sola
+    // Inclinar con las areas, y en la pausa los controles de areas con aceleracion sola
     [Fact]
     public void TiltAndTouchAreasRideAndPauseChangesTheInputMode()
     {
@@ -136,7 +136,7 @@ public class RideTests
         Assert.DoesNotContain("exception", PlayerRun.all());
     }
 
-    // Trabajo 9: en doble sentido cuenta la distancia por la mano contraria; de noche la moto lleva el faro
+    // En doble sentido cuenta la distancia por la mano contraria; de noche la moto lleva el faro
     [Fact]
     public void TwoWayCountsOppositeLaneDistanceAndNightLightsTheBike()
     {
@@ -291,7 +291,7 @@ public class RideTests
         Assert.DoesNotContain("exception", PlayerRun.all());
     }
 
-    // Trabajo 10: pausa con btn_pause o Escape; seguir (cuenta otra vez), reiniciar y menu guardan las monedas
+    // Pausa con btn_pause o Escape; seguir (cuenta otra vez), reiniciar y menu guardan las monedas
     [Fact]
     public void PauseResumesRestartsAndGoesToTheMenuSavingCoins()
     {
@@ -339,7 +339,7 @@ public class RideTests
         Assert.DoesNotContain("exception", PlayerRun.all());
     }
 
-    // Trabajo 11: se acaba el tiempo; cada parte del puntaje, el total, las monedas y los puntajes al SDK
+    // Se acaba el tiempo; cada parte del puntaje, el total, las monedas y los puntajes al SDK
     [Fact]
     public void TimeOutEndsTheRideWithScorePartsCoinsAndLeaderboards()
     {

@@ -1,4 +1,4 @@
-// Pruebas de las pantallas de seleccion (trabajos 4-8): moto, tienda, conductor, modo, dia o noche y controles.
+// Pruebas de las pantallas de seleccion: moto, tienda, conductor, modo, dia o noche y controles.
 using System;
 using System.Linq;
 using System.Reflection;
@@ -40,7 +40,7 @@ public class SelectionTests
         return PlayerRun.all().Substring(from);
     }
 
-    // Trabajo 4: la pantalla de motos muestra el dinero y la primera moto, propia; siete motos en rueda
+    // La pantalla de motos muestra el dinero y la primera moto, propia; siete motos en rueda
     [Fact]
     public void BikeSelectionShowsMoneyAndOwnedBikeAndWrapsAround()
     {
@@ -164,7 +164,7 @@ public class SelectionTests
         Assert.DoesNotContain("exception", PlayerRun.all());
     }
 
-    // Trabajo 5: la tienda vende con dinero real, por Billing: sin pago nada cambia; restaurar, version completa, atras
+    // La tienda vende con dinero real, por Billing: sin pago nada cambia; restaurar, version completa, atras
     [Fact]
     public void StoreSellsThroughBillingOnlyAndGoesBack()
     {
@@ -214,7 +214,7 @@ public class SelectionTests
         Assert.DoesNotContain("exception", PlayerRun.all());
     }
 
-    // Trabajo 6: jugar en las motos guarda la moto propia; tres conductores sentados en ella, en rueda; jugar guarda el conductor
+    // Jugar en las motos guarda la moto propia; tres conductores sentados en ella, en rueda; jugar guarda el conductor
     [Fact]
     public void RiderSelectionChangesTheRiderAndPlaySavesIt()
     {
@@ -245,7 +245,7 @@ public class SelectionTests
         Assert.DoesNotContain("exception", PlayerRun.all());
     }
 
-    // Trabajo 7: el boton del modo, tocado o con el dedo corrido sobre el, deja el modo en Configuration
+    // El boton del modo, tocado o con el dedo corrido sobre el, deja el modo en Configuration
     [Fact]
     public void ModeSelectionKeepsTheChosenMode()
     {
@@ -266,7 +266,7 @@ public class SelectionTests
         Assert.DoesNotContain("exception", PlayerRun.all());
     }
 
-    // Trabajo 8: la primera vez, dia o noche lleva a elegir los controles; jugar abre la carrera de esa hora
+    // La primera vez, dia o noche lleva a elegir los controles; jugar abre la carrera de esa hora
     [Fact]
     public void TimeThenInputSelectionTheFirstTime()
     {

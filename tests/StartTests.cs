@@ -1,10 +1,10 @@
-// Pruebas del arranque, el menu principal y las opciones (trabajos 1-3), jugados con los comandos del ejemplo.
+// Pruebas del arranque, el menu principal y las opciones, jugados con los comandos del ejemplo.
 using UnityEngine;
 using Xunit;
 
 public class StartTests
 {
-    // Trabajo 1: ScenePreLoading -> SceneLoading (0 % .. 90 % cuadro a cuadro) -> OnLoaded -> SceneMainMenu
+    // ScenePreLoading -> SceneLoading (0 % .. 90 % cuadro a cuadro) -> OnLoaded -> SceneMainMenu
     [Fact]
     public void StartLoadsFrameByFrameToMainMenu()
     {
@@ -28,7 +28,7 @@ public class StartTests
         Assert.DoesNotContain("exception", PlayerRun.all());
     }
 
-    // Trabajo 2: los botones del menu principal
+    // Los botones del menu principal
     [Fact]
     public void MainMenuButtons()
     {
@@ -54,7 +54,7 @@ public class StartTests
         Assert.DoesNotContain("exception", PlayerRun.all());
     }
 
-    // Trabajo 3: las opciones desde el menu; atras, cruz y Escape vuelven al menu
+    // Las opciones desde el menu; atras, cruz y Escape vuelven al menu
     [Fact]
     public void OptionsFromMainMenu()
     {
